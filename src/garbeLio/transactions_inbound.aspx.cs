@@ -11,8 +11,6 @@ using System.Web.UI.HtmlControls;
 using System.Xml.Linq;
 using System.Data.SqlClient;
 using Telerik.Web.UI;
-using Telerik.Web.UI.GridExcelBuilder;
-using Telerik.Charting;
 using System.Net.Mail;
 using System.Net.NetworkInformation;
 using System.Data.Sql;
