@@ -109,7 +109,17 @@ namespace garbeLio
             // is alternate credentials allowed to flow across the network
             public bool WillFlowAcrossNetwork(WindowsIdentity w)
             {
-                foreach (SecurityIdentifier group in w.Groups)
+                IdentityReferenceCollection groups;
+                try
+                {
+                    groups = w.Groups;
+                }
+                catch (NotImplementedException)
+                {
+                    // the identity gives no group list (Mono): nothing says credentials may flow
+                    return false;
+                }
+                foreach (SecurityIdentifier group in groups)
                 {
                     if (group.IsWellKnown(WellKnownSidType.InteractiveSid))
                     {

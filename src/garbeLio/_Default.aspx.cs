@@ -56,7 +56,7 @@ namespace garbeLio
                 {
                     string userisadmin = "";
 
-                    string username = Request.LogonUserIdentity.Name.Replace("\\", @"/");
+                    string username = User.Identity.Name.Replace("\\", @"/");
                     pnlUsers.Visible = true;
                     
                     if (Session["cstr"] == null)
@@ -667,7 +667,7 @@ namespace garbeLio
                 lblerror.Text = "Configuration Saved.";
 
                 string userisadmin = "";
-                string username = Request.LogonUserIdentity.Name.Replace("\\", @"/");
+                string username = User.Identity.Name.Replace("\\", @"/");
 
                 if (txtGroupAdmin.Text != "")
                 {
@@ -885,7 +885,6 @@ namespace garbeLio
         public static string SetMember(string WinAdminGroup, string WinOpsGroup, string username)
         {
             string returnresult = "";
-            using (HostingEnvironment.Impersonate())
             {
 
                 try

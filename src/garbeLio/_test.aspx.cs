@@ -49,7 +49,7 @@ namespace garbeLio
         test += "SERVER_SOFTWARE: " + Request.ServerVariables["SERVER_SOFTWARE"] + "<br />";
         string domainname = IPGlobalProperties.GetIPGlobalProperties().DomainName;
         test += "DOMAIN: " + domainname + "<br />";
-        string _loginname = Request.LogonUserIdentity.Name.Replace(@"\", @"/");
+        string _loginname = User.Identity.Name.Replace(@"\", @"/");
         test += "LOGIN_NAME: " + _loginname + "<br />";
         if (Session["cstr"] == null)
         {
@@ -117,7 +117,6 @@ namespace garbeLio
           test += "<br />Local Ops Group to Check: " + WindowsOpsGroupName + "<br />";
           //retrieve users within this GROUP
           
-          using (HostingEnvironment.Impersonate())
           {
             try
             {
