@@ -1,0 +1,1 @@
+<%@ Application Language="C#" Inherits="msXsms_Admin_Table_Management.Global" %>
