@@ -634,7 +634,7 @@ namespace garbeLio
     private string SQLServerExpressString = "";
     private string CloudResourcesURL = "";
     public string cstr = "";
-    public string cryptpass = "CRYPT_SECRET_PLACEHOLDER";
-    public static byte[] _salt = System.Text.Encoding.ASCII.GetBytes("CRYPT_SECRET_PLACEHOLDER");
+    public string cryptpass = "REPLACE_WITH_PASSPHRASE";
+    public static byte[] _salt = System.Text.Encoding.ASCII.GetBytes("REPLACE_WITH_SALT");
   }
 }
