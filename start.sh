@@ -29,6 +29,10 @@ echo $! > "$run/mono.pid"
 sed "s#@RUN@#$run#g; s#@WEB@#$web#g" stubs/nginx.conf > "$run/nginx.conf"
 nginx -c "$run/nginx.conf"
 
+for i in $(seq 1 60); do
+  (echo > /dev/tcp/127.0.0.1/1433) 2> /dev/null && break
+  sleep 1
+done
 for i in $(seq 1 120); do
   code=$(curl -s -o /dev/null -w '%{http_code}' http://127.0.0.1:8080/default.aspx || true)
   [ "$code" = 401 ] && break

@@ -1,0 +1,29 @@
+namespace FaxConsole.Tests;
+
+public class DiagnosticsTests
+{
+    [Fact]
+    public async Task DiagnosticsListConfigGroupChecksAndDatabaseVersion()
+    {
+        await ConsoleSetup.Save();
+        var admin = Browser.Admin();
+        await admin.Get("_test.aspx");
+        string text = admin.Text;
+        Assert.Contains("LOGIN_NAME: CONSOLE/admin", text);
+        Assert.Contains("CONFIG XML: EXISTS", text);
+        Assert.Contains("SQLServerCatalogue: FaxProvisioning", text);
+        Assert.Contains("admin is a member of FaxAdmins (Admin)", text);
+        Assert.Contains("Session userisadmin: True", text);
+        Assert.Contains("DB Version: 1.0.0", text);
+        Assert.DoesNotContain("SQL CONNECTION Problem", text);
+    }
+
+    [Fact]
+    public async Task DiagnosticsWithoutConfigSaySo()
+    {
+        ConsoleSetup.Remove();
+        var admin = Browser.Admin();
+        await admin.Get("_test.aspx");
+        Assert.Contains("CONFIG XML: DOES NOT EXIST", admin.Text);
+    }
+}
