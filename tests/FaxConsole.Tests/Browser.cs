@@ -87,11 +87,15 @@ public sealed class Browser
             fields.RemoveAll(f => f.Key == name);
             fields.Add(new(name, value.Value));
         }
+        string action = form.GetAttribute("action");
         if (button != null)
         {
             fields.Add(new(NameOf(button), "x"));
+            // A button with a PostBackUrl posts the form to that page, as the page's script does.
+            var crossPage = Regex.Match(ById(button).GetAttribute("onclick") ?? "", @"WebForm_DoPostback\(""[^""]*"",""[^""]*"",""([^""]+)""");
+            action = crossPage.Success ? crossPage.Groups[1].Value : action;
         }
-        return Send(HttpMethod.Post, new Uri(Url, form.GetAttribute("action")), new FormUrlEncodedContent(fields));
+        return Send(HttpMethod.Post, new Uri(Url, action), new FormUrlEncodedContent(fields));
     }
 
     /// <summary>Follows the postback link with that text (a tab, a grid command, a pager link).</summary>

@@ -1,3 +1,5 @@
+using Microsoft.Data.Sqlite;
+
 namespace FaxConsole.Tests;
 
 /// <summary>The console's saved configuration: removed, or saved through the setup form.</summary>
@@ -36,6 +38,31 @@ public static class ConsoleSetup
         await admin.Post(values, button: "btnSaveConfig");
         Assert.Contains("Configuration Saved.", admin.Text);
         return admin;
+    }
+
+    /// <summary>Runs SQL straight on the SQL stand-in's database file; @p0, @p1 ... take the values.</summary>
+    public static void Sql(string database, string sql, params object[] values) => Run(database, sql, values, c => c.ExecuteNonQuery());
+
+    public static long Count(string database, string sql, params object[] values) => Run(database, sql, values, c => (long)c.ExecuteScalar());
+
+    private static T Run<T>(string database, string sql, object[] values, Func<SqliteCommand, T> run)
+    {
+        using var connection = new SqliteConnection("Data Source=" + Path.Combine(WebRoot, "..", "..", ".run", "sqldata", database + ".db"));
+        connection.Open();
+        using var command = connection.CreateCommand();
+        command.CommandText = sql;
+        for (int i = 0; i < values.Length; i++)
+        {
+            command.Parameters.AddWithValue("@p" + i, values[i] ?? DBNull.Value);
+        }
+        return run(command);
+    }
+
+    /// <summary>A browser signed in through the home page, as every console page expects.</summary>
+    public static async Task<Browser> SignIn(Browser browser)
+    {
+        await browser.Get("default.aspx");
+        return browser;
     }
 
     private static string FindWebRoot()
