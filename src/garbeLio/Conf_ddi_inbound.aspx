@@ -1,4 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/Site1.Master" Inherits="garbeLio._ddi_inbound" Title="Inbound DDIs" %>
+<%@ Register TagPrefix="uc" TagName="Footer" Src="~/Footer.ascx" %>
 <asp:Content ID="Main" ContentPlaceHolderID="MainContent" runat="server">
   <asp:Label ID="lblerror1" runat="server" ForeColor="Red" />
   <asp:Panel ID="pnlForm" runat="server">
@@ -43,4 +44,7 @@
     </asp:UpdatePanel>
   </asp:Panel>
   <ajaxToolkit:RoundedCornersExtender ID="rce2" runat="server" TargetControlID="pnlGrid" Radius="6" />
+</asp:Content>
+<asp:Content ID="FooterContent" ContentPlaceHolderID="Footer" runat="server">
+  <uc:Footer ID="Footer" runat="server" />
 </asp:Content>

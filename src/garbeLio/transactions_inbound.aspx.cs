@@ -405,7 +405,7 @@ namespace garbeLio
 
         protected void FilterCombo_SelectedIndexChanged(object o, RadComboBoxSelectedIndexChangedEventArgs e)
         {
-            string filterExpression = "([Transactions_RX_Transmission_Result_image] = '" + e.Value + "')";
+            string filterExpression = "([Transactions_RX_Transmission_Result_filter] = '" + e.Value + "')";
             RadGrid1.MasterTableView.FilterExpression = filterExpression;
             RadGrid1.MasterTableView.Rebind();
         }

@@ -1,5 +1,5 @@
-// The T-SQL forms this console sends, turned into SQLite's: "select top N ..." becomes
-// "select ... LIMIT N", and "+" beside a string literal concatenates. [Bracketed] names, UPPER
+// The T-SQL forms this console sends, turned into SQLite's: "select top N ..." (or top (@p))
+// becomes "select ... LIMIT N", and "+" beside a string literal concatenates. [Bracketed] names, UPPER
 // and LIKE are SQLite's own.
 using System.Text.RegularExpressions;
 
@@ -7,7 +7,7 @@ namespace SqlServerStandIn;
 
 public static class TSql
 {
-    private static readonly Regex Top = new(@"^\s*select\s+top\s+(\d+)\s+", RegexOptions.IgnoreCase);
+    private static readonly Regex Top = new(@"^\s*select\s+top\s*\(?\s*(\d+|@\w+)\s*\)?\s+", RegexOptions.IgnoreCase);
     private static readonly Regex LiteralOrPlus = new(@"'(?:[^']|'')*'|\+");
 
     public static string ToSqlite(string sql)

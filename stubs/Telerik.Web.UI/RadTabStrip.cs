@@ -1,5 +1,5 @@
 // Stand-in for Telerik's RadTabStrip: a row of tabs, each a postback link that selects the tab,
-// switches the linked multipage and raises TabClick.
+// switches the linked multipage to the page view of the same index, if it has one, and raises TabClick.
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -11,7 +11,6 @@ namespace Telerik.Web.UI
     public class RadTab
     {
         public string Text { get; set; }
-        public string Value { get; set; }
     }
 
     public class RadTabCollection : Collection<RadTab>
@@ -68,7 +67,7 @@ namespace Telerik.Web.UI
             int index = int.Parse(eventArgument);
             SelectedIndex = index;
             RadMultiPage multiPage = string.IsNullOrEmpty(MultiPageID) ? null : NamingContainer.FindControl(MultiPageID) as RadMultiPage;
-            if (multiPage != null)
+            if (multiPage != null && index < multiPage.Views.Count)
             {
                 multiPage.SelectedIndex = index;
             }
