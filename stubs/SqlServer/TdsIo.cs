@@ -8,6 +8,12 @@ namespace SqlServerStandIn;
 
 public sealed class TdsWriter
 {
+    /// <summary>The collation sent with every NVARCHAR: Latin1, case-insensitive (LCID 1033).</summary>
+    public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
+
+    /// <summary>Day 0 of DATETIME values.</summary>
+    public static readonly DateTime SqlEpoch = new(1900, 1, 1);
+
     private readonly MemoryStream buffer = new();
 
     public byte[] ToArray() => buffer.ToArray();
@@ -140,8 +146,8 @@ public sealed class TdsReader
                 if (type == 0x6F)
                 {
                     DateTime date = value.Length == 4
-                        ? SqlEpoch.AddDays(BitConverter.ToUInt16(value, 0)).AddMinutes(BitConverter.ToUInt16(value, 2))
-                        : SqlEpoch.AddDays(BitConverter.ToInt32(value, 0)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(value, 4) / 0.3));
+                        ? TdsWriter.SqlEpoch.AddDays(BitConverter.ToUInt16(value, 0)).AddMinutes(BitConverter.ToUInt16(value, 2))
+                        : TdsWriter.SqlEpoch.AddDays(BitConverter.ToInt32(value, 0)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(value, 4) / 0.3));
                     return date.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
                 }
                 long number = 0;
@@ -171,8 +177,6 @@ public sealed class TdsReader
         }
     }
 
-    private static readonly DateTime SqlEpoch = new(1900, 1, 1);
-
     private byte[] ShortBytes()
     {
         int length = UShort();
@@ -201,8 +205,6 @@ public sealed class TdsReader
 public static class ResultSet
 {
     private enum Kind { Int, Float, Date, Text }
-
-    private static readonly DateTime SqlEpoch = new(1900, 1, 1);
 
     public static int Write(TdsWriter writer, SqliteDataReader reader)
     {
@@ -255,7 +257,7 @@ public static class ResultSet
                 default:
                     writer.Byte(0xE7);
                     writer.UShort(sizes[i] > 4000 ? 0xFFFF : 8000);
-                    writer.Bytes(new byte[] { 0x09, 0x04, 0xD0, 0x00, 0x34 });
+                    writer.Bytes(TdsWriter.Collation);
                     break;
             }
             writer.BVarChar(reader.GetName(i));
@@ -298,7 +300,7 @@ public static class ResultSet
                 writer.Byte((byte)(isNull ? 0 : 8));
                 if (!isNull)
                 {
-                    writer.Int((date.Date - SqlEpoch).Days);
+                    writer.Int((date.Date - TdsWriter.SqlEpoch).Days);
                     writer.Int((int)Math.Round(date.TimeOfDay.TotalMilliseconds * 0.3));
                 }
                 break;

@@ -13,8 +13,6 @@ public sealed class TdsSession
     private const byte PreLogin = 0x12, Login7 = 0x10, SqlBatch = 0x01, Rpc = 0x03, Attention = 0x06;
     private const byte Done = 0xFD, DoneProc = 0xFE, DoneInProc = 0xFF;
     private const ushort DoneMore = 0x01, DoneError = 0x02, DoneCount = 0x10, DoneAttn = 0x20;
-    private static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
-    private static readonly DateTime SqlEpoch = new(1900, 1, 1);
 
     private readonly TcpClient client;
     private readonly Dictionary<string, string> databases;
@@ -200,8 +198,8 @@ public sealed class TdsSession
             reply.Token(0xE3, t =>
             {
                 t.Byte(7);
-                t.Byte((byte)Collation.Length);
-                t.Bytes(Collation);
+                t.Byte((byte)TdsWriter.Collation.Length);
+                t.Bytes(TdsWriter.Collation);
                 t.Byte(0);
             });
             reply.Token(0xAD, t =>
