@@ -71,11 +71,6 @@ namespace Telerik.Web.UI
             set { ViewState["FilterExpression"] = value; }
         }
 
-        internal void Rebind()
-        {
-            DataBind();
-        }
-
         internal object GetDataKeyValue(int itemIndex, string keyName)
         {
             object[] keys = (object[])((ArrayList)ViewState["DataKeys"])[itemIndex];
@@ -319,7 +314,7 @@ namespace Telerik.Web.UI
 
         public void Rebind()
         {
-            owner.Rebind();
+            owner.DataBind();
         }
 
         /// <summary>No row is ever put in edit mode in the grid here, so there is nothing to clear.</summary>
