@@ -1,5 +1,7 @@
 // Stand-in for Telerik UI for ASP.NET AJAX (not served by NuGet): the script manager, the AJAX
 // manager, the form decorator and the multipage, written from their callers in this console.
+using System.Collections.Generic;
+using System.Linq;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
@@ -26,17 +28,31 @@ namespace Telerik.Web.UI
         }
     }
 
-    /// <summary>Shows one of its page views, chosen by SelectedIndex.</summary>
-    public class RadMultiPage : MultiView
+    /// <summary>Renders all its page views; only the one chosen by SelectedIndex is shown, the others are hidden by CSS.</summary>
+    public class RadMultiPage : Control
     {
         public int SelectedIndex
         {
-            get { return ActiveViewIndex; }
-            set { ActiveViewIndex = value; }
+            get { return (int)(ViewState["SelectedIndex"] ?? 0); }
+            set { ViewState["SelectedIndex"] = value; }
+        }
+
+        internal List<RadPageView> PageViews
+        {
+            get { return Controls.OfType<RadPageView>().ToList(); }
         }
     }
 
-    public class RadPageView : View
+    public class RadPageView : Panel
     {
+        protected override void AddAttributesToRender(HtmlTextWriter writer)
+        {
+            RadMultiPage multiPage = (RadMultiPage)Parent;
+            if (multiPage.PageViews.IndexOf(this) != multiPage.SelectedIndex)
+            {
+                writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "none");
+            }
+            base.AddAttributesToRender(writer);
+        }
     }
 }

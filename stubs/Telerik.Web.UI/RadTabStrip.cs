@@ -67,7 +67,7 @@ namespace Telerik.Web.UI
             int index = int.Parse(eventArgument);
             SelectedIndex = index;
             RadMultiPage multiPage = string.IsNullOrEmpty(MultiPageID) ? null : NamingContainer.FindControl(MultiPageID) as RadMultiPage;
-            if (multiPage != null && index < multiPage.Views.Count)
+            if (multiPage != null && index < multiPage.PageViews.Count)
             {
                 multiPage.SelectedIndex = index;
             }

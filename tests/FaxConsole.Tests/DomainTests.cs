@@ -24,7 +24,7 @@ public class DomainTests
     }
 
     private static List<string> Keys(Browser browser) =>
-        browser.Document.QuerySelectorAll(".RadGrid tr").Skip(1).Select(r => r.Children.ElementAtOrDefault(1)?.TextContent.Trim())
+        browser.Document.QuerySelectorAll(".RadGrid tr").Where(r => r.Closest("[style*='display:none']") == null).Skip(1).Select(r => r.Children.ElementAtOrDefault(1)?.TextContent.Trim())
             .Where(t => t != null && t.Contains('.')).ToList();
 
     private static string SelectedTab(Browser browser) => browser.Document.QuerySelector(".rtsSelected").TextContent.Trim();
@@ -41,7 +41,6 @@ public class DomainTests
         await admin.Click("Specific Users");
         Assert.Equal("Specific Users", SelectedTab(admin));
         Assert.Null(admin.ById("btnNew"));
-        await admin.Post(new Dictionary<string, string> { ["txtUser"] = "" }, button: "btnSearchUser");
         Assert.Equal(new[] { "bob@acme.com", "alice@globex.com" }, Keys(admin));
         await admin.Post(new Dictionary<string, string> { ["txtUser"] = "ACC-acme" }, button: "btnSearchUser");
         Assert.Equal(new[] { "bob@acme.com" }, Keys(admin));

@@ -51,7 +51,9 @@ public class HistoryTests
         return values;
     }
 
-    private static string Value(Browser browser, string id) => browser.ById(id).GetAttribute("value");
+    /// <summary>The field's value, or "hidden" when its page view is not the one shown.</summary>
+    private static string Value(Browser browser, string id) =>
+        browser.ById(id).Closest("[style*='display:none']") == null ? browser.ById(id).GetAttribute("value") : "hidden";
 
     [Fact]
     public async Task ServiceStatusShowsEachStateLabel()
