@@ -3,6 +3,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Linq;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
@@ -75,6 +76,23 @@ namespace Telerik.Web.UI
             {
                 TabClick(this, new RadTabStripEventArgs(tabs[index]));
             }
+        }
+
+        /// <summary>Tabs are made from the markup on every request; the text the code gives a tab is kept in view state.</summary>
+        protected override void LoadViewState(object savedState)
+        {
+            base.LoadViewState(savedState);
+            string[] texts = (string[])ViewState["TabTexts"];
+            for (int i = 0; texts != null && i < texts.Length; i++)
+            {
+                tabs[i].Text = texts[i];
+            }
+        }
+
+        protected override object SaveViewState()
+        {
+            ViewState["TabTexts"] = tabs.Select(tab => tab.Text).ToArray();
+            return base.SaveViewState();
         }
 
         protected override HtmlTextWriterTag TagKey

@@ -93,6 +93,7 @@ public class DomainTests
         var user = new Dictionary<string, string> { ["txtProvisioning_Sender_Domains_EmailAddress"] = "carol@acme.com" };
         await admin.Post(user, button: "btnBASave");
         Assert.Contains("carol@acme.com created.", admin.Text);
+        Assert.Equal("Specific User", SelectedTab(admin));
         await admin.Post(user, button: "btnBASave");
         Assert.Contains("already exists", admin.Text);
 
