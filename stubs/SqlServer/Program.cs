@@ -1,9 +1,9 @@
 // Stand-in for SQL Server: a small TDS 7.4 server on 127.0.0.1 that hands each query to SQLite.
-// One SQLite file per database, in the data folder; a new file gets every schema script run into it.
+// One SQLite file per database, in the data folder; a new file gets every schema script run into it,
+// its text columns in SQL Server's default collation (see TSql).
 //   SqlServer --port 1433 --data DIR --schema DIR --database NAME... --login USER=PASSWORD...
 using System.Net;
 using System.Net.Sockets;
-using Microsoft.Data.Sqlite;
 
 namespace SqlServerStandIn;
 
@@ -43,12 +43,11 @@ public static class Program
             {
                 continue;
             }
-            using var connection = new SqliteConnection("Data Source=" + file);
-            connection.Open();
+            using var connection = TSql.Open(file);
             foreach (string script in Directory.GetFiles(schema, "*.sql").OrderBy(f => f, StringComparer.Ordinal))
             {
                 using var command = connection.CreateCommand();
-                command.CommandText = File.ReadAllText(script);
+                command.CommandText = TSql.SchemaToSqlite(File.ReadAllText(script));
                 command.ExecuteNonQuery();
             }
         }

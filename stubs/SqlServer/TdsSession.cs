@@ -192,8 +192,7 @@ public sealed class TdsSession
         }
         else
         {
-            db = new SqliteConnection("Data Source=" + file);
-            db.Open();
+            db = TSql.Open(file);
             reply.EnvChange(1, database, "master");
             reply.Token(0xE3, t =>
             {

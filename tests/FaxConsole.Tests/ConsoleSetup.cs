@@ -47,8 +47,7 @@ public static class ConsoleSetup
 
     private static T Run<T>(string database, string sql, object[] values, Func<SqliteCommand, T> run)
     {
-        using var connection = new SqliteConnection("Data Source=" + Path.Combine(WebRoot, "..", "..", ".run", "sqldata", database + ".db"));
-        connection.Open();
+        using var connection = SqlServerStandIn.TSql.Open(Path.Combine(WebRoot, "..", "..", ".run", "sqldata", database + ".db"));
         using var command = connection.CreateCommand();
         command.CommandText = sql;
         for (int i = 0; i < values.Length; i++)

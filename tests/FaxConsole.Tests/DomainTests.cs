@@ -58,8 +58,8 @@ public class DomainTests
         var domain = new Dictionary<string, string> { ["txtProvisioning_Sender_Domains_EmailAddress"] = "*@hooli.com" };
         await admin.Post(domain, button: "btnBASave");
         Assert.Contains("*@hooli.com created.", admin.Text);
-        await admin.Post(domain, button: "btnBASave");
-        Assert.Contains("The Sender Domain *@hooli.com already exists", admin.Text);
+        await admin.Post(new Dictionary<string, string> { ["txtProvisioning_Sender_Domains_EmailAddress"] = "*@Hooli.COM" }, button: "btnBASave");
+        Assert.Contains("The Sender Domain *@Hooli.COM already exists", admin.Text);
 
         await admin.Get("sender_domains.aspx");
         await admin.Click("Edit", admin.Document.QuerySelectorAll(".RadGrid tr").First(r => r.TextContent.Contains("hooli")));
