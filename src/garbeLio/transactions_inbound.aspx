@@ -104,7 +104,7 @@
                     <MasterTableView DataKeyNames="Transactions_RX_Fax_Reference_No,Transactions_RX_ServerName">
                       <Columns>
                         <telerik:GridEditCommandColumn UniqueName="EditCommandColumn" EditText="View" />
-                        <telerik:GridBoundColumn DataField="Transactions_RX_DateTime_Received" HeaderText="Received" />
+                        <telerik:GridBoundColumn DataField="Transactions_RX_DateTime_Received" HeaderText="Received" DataFormatString="{0:yyyy-MM-dd HH:mm:ss.fff}" />
                         <telerik:GridBoundColumn DataField="Transactions_RX_ServerName" HeaderText="Server" />
                         <telerik:GridBoundColumn DataField="Transactions_RX_DDI" HeaderText="DDI" />
                         <telerik:GridBoundColumn DataField="Transactions_RX_Customer_External_Number" HeaderText="Extension" />

@@ -350,10 +350,12 @@ namespace Telerik.Web.UI
         }
     }
 
-    /// <summary>Shows one field; an empty value shows as &amp;nbsp;. The text is not HTML-encoded.</summary>
+    /// <summary>Shows one field, formatted by DataFormatString if it has one; an empty value shows as &amp;nbsp;. The text is not HTML-encoded.</summary>
     public class GridBoundColumn : GridColumn
     {
         public string DataField { get; set; }
+
+        public string DataFormatString { get; set; }
 
         internal override string DefaultUniqueName
         {
@@ -363,7 +365,7 @@ namespace Telerik.Web.UI
         internal override void FillCell(TableCell cell, object dataItem)
         {
             object value = DataBinder.GetPropertyValue(dataItem, DataField);
-            string text = value == null || value is DBNull ? "" : value.ToString();
+            string text = value == null || value is DBNull ? "" : string.IsNullOrEmpty(DataFormatString) ? value.ToString() : string.Format(DataFormatString, value);
             cell.Text = text == "" ? "&nbsp;" : text;
         }
     }

@@ -6,8 +6,8 @@ public class HistoryTests
 {
     private static readonly DateTime Today = DateTime.Today;
 
-    private static string At(DateTime day, int hour, int minute = 0) =>
-        day.AddHours(hour).AddMinutes(minute).ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
+    private static string At(DateTime day, int hour, int minute = 0, int millisecond = 0) =>
+        day.AddHours(hour).AddMinutes(minute).AddMilliseconds(millisecond).ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
 
     private static void InboundFax(string reference, string received, string ddi, string extension, string email, string csid, int result, int emailResult = 0)
     {
@@ -22,7 +22,7 @@ public class HistoryTests
         await ConsoleSetup.Save();
         ConsoleSetup.Sql("FaxArchive", "delete from Tbl_Transactions_RX");
         InboundFax("RX1", At(Today, 8, 15), "0207000001", "101", "alice@example.com", "acme fax", 0);
-        InboundFax("RX2", At(Today, 10, 30), "0207000002", "102", "bob@example.com", "globex", 1, 1);
+        InboundFax("RX2", At(Today, 10, 30, 250), "0207000002", "102", "bob@example.com", "globex", 1, 1);
         InboundFax("RX3", At(Today.AddDays(-3), 12), "0207000003", "103", "carol@example.com", "initech", 0);
         var admin = await ConsoleSetup.SignIn(Browser.Admin());
         await admin.Get("transactions_inbound.aspx");
