@@ -1,27 +1,14 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Globalization;
+using System.Web.UI.WebControls;
+using Telerik.Web.UI;
+
 namespace garbeLio
 {
-    using System;
-    using System.Data;
-    using System.Data.SqlClient;
-    using System.Globalization;
-    using System.Web.UI.WebControls;
-    using Telerik.Web.UI;
-
-    /// <summary>
-    /// Outbound fax history: the newest rows of Tbl_Transactions_TX, up to the chosen row limit,
-    /// each with a view command that opens the transaction.
-    /// </summary>
-    public class _transactions_outbound : System.Web.UI.Page
+    public partial class _transactions_outbound : System.Web.UI.Page
     {
-        protected Label lblerror1;
-        protected System.Web.UI.UpdatePanel pnlUpdateBA;
-        protected RadTabStrip RadTabStrip2;
-        protected RadMultiPage RadMultiPage2;
-        protected RadPageView RadPageView1;
-        protected DropDownList ddlSQLLimit;
-        protected RadGrid RadGrid1;
-        protected Footer Footer;
-
         public void Page_Load(object sender, EventArgs e)
         {
             if (System.IO.File.Exists(Server.MapPath("~/pririLio_webconfig.xml")) == false)
@@ -64,7 +51,6 @@ namespace garbeLio
             RadGrid1.DataSource = GetDataTable();
         }
 
-        /// <summary>The newest sent or failed faxes; sequence 0 holds a reference's own log and is left out.</summary>
         public DataTable GetDataTable()
         {
             string SQLString = "select top (@RowLimit) * from Tbl_Transactions_TX where Transactions_TX_Fax_Seq_No > 0 order by Transactions_TX_DateTime_Sent_Failed desc";
