@@ -112,6 +112,9 @@ public sealed class Browser
 
     public IElement ById(string id) => Document.QuerySelector($"[id$='_{id}']") ?? Document.GetElementById(id);
 
+    /// <summary>False for an element inside a hidden page view (the multipage hides all but the selected one).</summary>
+    public static bool Shown(IElement element) => element.Closest("[style*='display:none']") == null;
+
     private async Task Send(HttpMethod method, Uri url, HttpContent content)
     {
         for (int redirects = 0; ; redirects++)

@@ -24,7 +24,7 @@ public class DomainTests
     }
 
     private static List<string> Keys(Browser browser) =>
-        browser.Document.QuerySelectorAll(".RadGrid tr").Where(r => r.Closest("[style*='display:none']") == null).Skip(1).Select(r => r.Children.ElementAtOrDefault(1)?.TextContent.Trim())
+        browser.Document.QuerySelectorAll(".RadGrid tr").Where(Browser.Shown).Skip(1).Select(r => r.Children.ElementAtOrDefault(1)?.TextContent.Trim())
             .Where(t => t != null && t.Contains('.')).ToList();
 
     private static string SelectedTab(Browser browser) => browser.Document.QuerySelector(".rtsSelected").TextContent.Trim();

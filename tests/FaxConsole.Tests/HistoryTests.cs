@@ -53,7 +53,7 @@ public class HistoryTests
 
     /// <summary>The field's value, or "hidden" when its page view is not the one shown.</summary>
     private static string Value(Browser browser, string id) =>
-        browser.ById(id).Closest("[style*='display:none']") == null ? browser.ById(id).GetAttribute("value") : "hidden";
+        Browser.Shown(browser.ById(id)) ? browser.ById(id).GetAttribute("value") : "hidden";
 
     [Fact]
     public async Task ServiceStatusShowsEachStateLabel()
