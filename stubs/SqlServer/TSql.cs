@@ -14,7 +14,7 @@ public static class TSql
     private static readonly Regex LiteralOrPlus = new(@"'(?:[^']|'')*'|\+");
     private static readonly Regex TextType = new(@"\b(n?(?:var)?char\s*\(\s*(?:\d+|max)\s*\)|n?text\b)", RegexOptions.IgnoreCase);
 
-    public const string Collation = "CI_AS";
+    private const string Collation = "CI_AS";
 
     public static SqliteConnection Open(string file)
     {
