@@ -64,8 +64,7 @@ namespace pririLio_Admin_Table_Management
                 {
                     if (Session["userisadmin"] != null)
                     {
-                        // Both branches enable the same buttons, so the admin flag's value does
-                        // not change what is allowed on this page.
+                        // Only an admin may save or delete a destination domain.
                         if (String.Equals((string)Session["userisadmin"], "True"))
                         {
                             btnBASave.Enabled = true;
@@ -73,8 +72,8 @@ namespace pririLio_Admin_Table_Management
                         }
                         else
                         {
-                            btnBASave.Enabled = true;
-                            btnBADelete.Enabled = true;
+                            btnBASave.Enabled = false;
+                            btnBADelete.Enabled = false;
                         }
                     }
 
@@ -192,6 +191,11 @@ namespace pririLio_Admin_Table_Management
 
         protected void Delete_BA(object sender, EventArgs e)
         {
+            // A disabled Delete button (not an admin) deletes nothing, even if its post is made by hand.
+            if (!btnBADelete.Enabled)
+            {
+                return;
+            }
             String strid = baIDtodelete.Value;
 
             // An empty key skips the delete with no message.
@@ -234,6 +238,11 @@ namespace pririLio_Admin_Table_Management
         // Save changes or additions to destination domains
         protected void Save_BA(object sender, EventArgs e)
         {
+            // A disabled Save button (not an admin) saves nothing, even if its post is made by hand.
+            if (!btnBASave.Enabled)
+            {
+                return;
+            }
             // A non-empty original key means UPDATE, an empty one means INSERT.
             String strid = baID.Value;
 

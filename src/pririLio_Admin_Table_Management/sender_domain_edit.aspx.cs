@@ -62,8 +62,8 @@ namespace pririLio_Admin_Table_Management
                         else
                         {
                             //user is not admin
-                            btnBASave.Enabled = true;
-                            btnBADelete.Enabled = true;
+                            btnBASave.Enabled = false;
+                            btnBADelete.Enabled = false;
                         }
                     }
 
@@ -282,6 +282,11 @@ namespace pririLio_Admin_Table_Management
 
         protected void Delete_BA(object sender, EventArgs e)
         {
+            // A disabled Delete button (not an admin) deletes nothing, even if its post is made by hand.
+            if (!btnBADelete.Enabled)
+            {
+                return;
+            }
 
 
 
@@ -334,6 +339,11 @@ namespace pririLio_Admin_Table_Management
         #region Save_BA
         protected void Save_BA(object sender, EventArgs e)
         {
+            // A disabled Save button (not an admin) saves nothing, even if its post is made by hand.
+            if (!btnBASave.Enabled)
+            {
+                return;
+            }
 
 
 

@@ -29,6 +29,15 @@ public class DomainTests
 
     private static string SelectedTab(Browser browser) => browser.Document.QuerySelector(".rtsSelected").TextContent.Trim();
 
+    /// <summary>An operator may open the edit page, but its Save and Delete are disabled.</summary>
+    private static async Task AssertOperatorCannotSaveOrDelete(string page)
+    {
+        var op = await ConsoleSetup.SignIn(Browser.Operator());
+        await op.Get(page);
+        Assert.True(op.ById("btnBASave").HasAttribute("disabled"));
+        Assert.True(op.ById("btnBADelete").HasAttribute("disabled"));
+    }
+
     [Fact]
     public async Task SenderDomainTabsListAndSearchTheirOwnRows()
     {
@@ -78,6 +87,8 @@ public class DomainTests
         await admin.Post(button: "btnBACancel");
         Assert.Equal("Domains", SelectedTab(admin));
         Assert.Contains("*@acme.com", admin.Text);
+
+        await AssertOperatorCannotSaveOrDelete("sender_domain_edit.aspx?t=1&did=*@acme.com");
     }
 
     [Fact]
@@ -150,5 +161,7 @@ public class DomainTests
         await admin.Post(button: "btnBACancel");
         Assert.EndsWith("destination_domains.aspx", admin.Url.ToString());
         Assert.Equal(3, Keys(admin).Count);
+
+        await AssertOperatorCannotSaveOrDelete("destination_domain_edit.aspx?t=1&did=acme.com");
     }
 }
