@@ -74,47 +74,47 @@ namespace pririLio_Admin_Table_Management
         /// </summary>
         protected void populateform(string strpassin, string strpassin2, string strpassin3, int showerror, string dt)
         {
+            SqlConnection sc = null;
             try
             {
                 if (showerror == 0)
                 {
                     lblerror.Text = "";
                 }
-                SqlConnection sc = new SqlConnection(Session["cstr_transactions"].ToString());
+                sc = new SqlConnection(Session["cstr_transactions"].ToString());
                 sc.Open();
                 SqlCommand sc2 = sc.CreateCommand();
                 // Sequence 0 is left out here because that row is read by the second query below.
                 string whereclause = " where transactions_tx_fax_seq_no > 0 ";
                 string UQ = "";
-                // A null argument passes this test, so the filter is added and the ?? "" sends an
-                // empty string as its value.
+                // Page_Load passes a reference number only when it is given; the other values may be
+                // absent (null) or empty, and then add no filter.
                 if (strpassin != "")
                 {
                     whereclause = whereclause + " and [Transactions_TX_Fax_Reference_No]  = @did";
                     sc2.Parameters.AddWithValue("@did", strpassin ?? "");
                 }
-                if (strpassin2 != "")
+                if (!string.IsNullOrEmpty(strpassin2))
                 {
                     whereclause = whereclause + " and [Transactions_TX_ServerName]  = @sname";
                     sc2.Parameters.AddWithValue("@sname", strpassin2 ?? "");
                 }
-                if (strpassin3 != "")
+                if (!string.IsNullOrEmpty(strpassin3))
                 {
                     whereclause = whereclause + " and [Transactions_TX_Fax_Seq_No]  = @seq";
                     sc2.Parameters.AddWithValue("@seq", strpassin3 ?? "");
                 }
-                if (dt != "")
+                if (!string.IsNullOrEmpty(dt))
                 {
                     // The date from the query string is reformatted to a fixed SQL Server form,
                     // for example "2/3/2024 10:05" becomes "2024-02-03 10:05:00.000".
                     // Convert.ToDateTime uses the server culture, so day/month order follows the
-                    // server locale; a null or unreadable value throws and the error label is
-                    // shown.
+                    // server locale; an unreadable value throws and the error label is shown.
                     whereclause = whereclause + " and [Transactions_TX_DateTime_Sent_Failed]  = '" + Convert.ToDateTime(Server.UrlDecode(dt)).ToString("yyyy-MM-dd HH:mm:ss.fff") + "'";
                 }
 
-                // "top 1" without an ORDER BY gives no set row when several match.
-                sc2.CommandText = "SELECT top 1 * FROM Tbl_Transactions_TX" + whereclause;
+                // The highest sequence number is the newest attempt.
+                sc2.CommandText = "SELECT top 1 * FROM Tbl_Transactions_TX" + whereclause + " order by Transactions_TX_Fax_Seq_No desc";
                 SqlDataReader sda = sc2.ExecuteReader();
 
                 if (sda.HasRows)
@@ -298,8 +298,8 @@ namespace pririLio_Admin_Table_Management
                         txtTransactions_TX_AppCustom8.Text = sda["Transactions_TX_AppCustom8"].ToString();
                         txtTransactions_TX_AppCustom9.Text = sda["Transactions_TX_AppCustom9"].ToString();
                         txtTransactions_TX_AppCustom10.Text = sda["Transactions_TX_AppCustom10"].ToString();
-                        // The log is HTML-encoded before it is placed in the text box.
-                        txtTransactions_TX_DETAILED_LOGS.Text = Server.HtmlEncode(sda["Transactions_TX_DETAILED_LOGS"].ToString());
+                        // The text box HTML-encodes the log when it renders.
+                        txtTransactions_TX_DETAILED_LOGS.Text = sda["Transactions_TX_DETAILED_LOGS"].ToString();
 
 
 
@@ -319,7 +319,7 @@ namespace pririLio_Admin_Table_Management
                     whereclause = whereclause + " and [Transactions_TX_Fax_Reference_No]  = @did";
                     sc2.Parameters.AddWithValue("@did", strpassin ?? "");
                 }
-                if (strpassin2 != "")
+                if (!string.IsNullOrEmpty(strpassin2))
                 {
                     whereclause = whereclause + " and [Transactions_TX_ServerName]  = @sname";
                     sc2.Parameters.AddWithValue("@sname", strpassin2 ?? "");
@@ -339,7 +339,7 @@ namespace pririLio_Admin_Table_Management
                         // Each row adds its own log, a divider and then the first query's log;
                         // with one row 0 the sequence-0 log comes first, then the divider, then
                         // the main log.
-                        UUQ = UUQ + Server.HtmlEncode(sda2["Transactions_TX_DETAILED_LOGS"].ToString()) + ud2 + "============================================================" + ud2 + txtTransactions_TX_DETAILED_LOGS.Text;
+                        UUQ = UUQ + sda2["Transactions_TX_DETAILED_LOGS"].ToString() + ud2 + "============================================================" + ud2 + txtTransactions_TX_DETAILED_LOGS.Text;
 
                     
                     }
@@ -351,14 +351,20 @@ namespace pririLio_Admin_Table_Management
                 sda2.Close();
 
 
-                // The readers are closed on the normal path only; if an exception is thrown, the
-                // connection is left open.
+                // If an exception is thrown, the finally block closes the connection and its reader.
                 sc.Close();
                 sc.Close();
             }
             catch (Exception w10)
             {
-                lblerror.Text = "<span style='color:red;padding-bottom:20px;'>" + w10.Message + "</span><br />&nbsp;<br />";
+                lblerror.Text = "<span style='color:red;padding-bottom:20px;'>" + HttpUtility.HtmlEncode(w10.Message) + "</span><br />&nbsp;<br />";
+            }
+            finally
+            {
+                if (sc != null)
+                {
+                    sc.Close();
+                }
             }
 
         }

@@ -175,6 +175,11 @@ public class HistoryTests
         Assert.EndsWith("transactions_outbound.aspx", admin.Url.ToString());
         await admin.Click("Inbound Fax History");
         Assert.EndsWith("transactions_inbound.aspx", admin.Url.ToString());
+
+        // Given the reference number alone, the view shows the newest attempt.
+        ConsoleSetup.Sql("FaxArchive", insert, "TX1", 2, At(Today, 9, 10), "0222222222", 0, 0, "sent to 0222222222");
+        await admin.Get("transactions_outbound_view.aspx?did=TX1");
+        Assert.Equal("0222222222", Value(admin, "txtTransactions_TX_Destination_number"));
     }
 
     [Fact]
