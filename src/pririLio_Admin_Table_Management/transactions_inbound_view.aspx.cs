@@ -62,6 +62,7 @@ namespace pririLio_Admin_Table_Management
         /// </summary>
         protected void populateform(string strpassin, string strpassin2, string strpassin3, int showerror)
         {
+            SqlConnection conn4 = null;
             try
             {
                 // A nonzero showerror keeps any error text already in the label; zero clears it
@@ -72,29 +73,29 @@ namespace pririLio_Admin_Table_Management
                 }
                 // The transactions database can use a different connection string from the one
                 // checked in Page_Load, and a missing session value ends up in the catch.
-                SqlConnection conn4 = new System.Data.SqlClient.SqlConnection(Session["cstr_transactions"].ToString());
+                conn4 = new System.Data.SqlClient.SqlConnection(Session["cstr_transactions"].ToString());
                 conn4.Open();
                 SqlCommand cmd4 = conn4.CreateCommand();
                 string strparam = "";
                 if (strpassin != "")
                 {
-                    // Only this clause adds "where"; the server and time clauses start with "and",
-                    // so they depend on a reference number being given.
+                    // The first clause given starts with "where", the others with "and"; an absent
+                    // (null) or empty value adds no clause.
                     strparam += " where [Transactions_RX_Fax_Reference_No]  = @FaxReferenceNo";
                     // Values go in as parameters, so query string text is never joined into the
                     // SQL.
                     cmd4.Parameters.AddWithValue("@FaxReferenceNo", strpassin ?? "");
                 }
-                if (strpassin2 != "")
+                if (!string.IsNullOrEmpty(strpassin2))
                 {
-                    strparam += " and [Transactions_RX_ServerName]  = @ServerName";
+                    strparam += (strparam == "" ? " where" : " and") + " [Transactions_RX_ServerName]  = @ServerName";
                     // The server name arrives URL-encoded from the list page and is decoded before
                     // matching.
                     cmd4.Parameters.AddWithValue("@ServerName", Server.UrlDecode(strpassin2) ?? "");
                 }
-                if (strpassin3 != "")
+                if (!string.IsNullOrEmpty(strpassin3))
                 {
-                    strparam += " and [Transactions_RX_DateTime_Received]  = @DateTimeReceived";
+                    strparam += (strparam == "" ? " where" : " and") + " [Transactions_RX_DateTime_Received]  = @DateTimeReceived";
                     // The time is compared for exact equality, so it is sent with milliseconds,
                     // for example "2013-05-02 14:07:09.123"; text that cannot be parsed as a date
                     // throws and goes to the catch.
@@ -311,19 +312,26 @@ namespace pririLio_Admin_Table_Management
 
                         txtTransactions_RX_Routed_to_UNC_Path.Text = myReader4["Transactions_RX_Routed_to_UNC_Path"].ToString();
 
-                        // The log is HTML-encoded so markup inside it shows as text rather than
-                        // being rendered.
-                        txtTransactions_RX_DETAILED_LOGS.Text = Server.HtmlEncode(myReader4["Transactions_RX_DETAILED_LOGS"].ToString());
+                        // The text box HTML-encodes the log when it renders, so markup inside it
+                        // shows as text rather than being rendered.
+                        txtTransactions_RX_DETAILED_LOGS.Text = myReader4["Transactions_RX_DETAILED_LOGS"].ToString();
                     }
                 }
-                // Reader and connection are closed only on success; an exception skips these
-                // lines.
+                // If an exception skips these lines, the finally block closes the connection and
+                // its reader.
                 myReader4.Close();
                 conn4.Close();
             }
             catch (Exception ex)
             {
                 lblerror.Text = "<span style='color:red;padding-bottom:20px;'>" + ex.Message + "</span><br />" + "&nbsp;<br />";
+            }
+            finally
+            {
+                if (conn4 != null)
+                {
+                    conn4.Close();
+                }
             }
         }
 
