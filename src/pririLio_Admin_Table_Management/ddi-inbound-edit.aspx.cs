@@ -88,7 +88,7 @@ namespace pririLio_Admin_Table_Management
                     {
                         strProvisioning_Ba_ID = null;
                     }
-                    if (strProvisioning_Ba_ID != null)
+                    if (!string.IsNullOrEmpty(strProvisioning_Ba_ID))
                     {
                         populateform(strProvisioning_Ba_ID.Replace(" ", "+"), 0);
                         bagID.Value = strProvisioning_Ba_ID.Replace(" ", "+");
@@ -108,10 +108,11 @@ namespace pririLio_Admin_Table_Management
 
         protected void populateform(string strpassin, int showerror)
         {
+            SqlConnection cn = null;
             try
             {
                 if (showerror == 0) lblerror.Text = "";
-                SqlConnection cn = new SqlConnection(Session["cstr"].ToString());
+                cn = new SqlConnection(Session["cstr"].ToString());
                 cn.Open();
                 SqlCommand cmd = cn.CreateCommand();
                 string strSQLWhere = "";
@@ -157,6 +158,13 @@ namespace pririLio_Admin_Table_Management
             {
                 lblerror.Text = "<span style='color:red;padding-bottom:20px;'>" + msgerror.Message + "</span><br />&nbsp;<br />";
             }
+            finally
+            {
+                if (cn != null)
+                {
+                    cn.Close();
+                }
+            }
         }
 
         protected void ClearNew(object sender, EventArgs e)
@@ -197,6 +205,7 @@ namespace pririLio_Admin_Table_Management
         {
             pnlConfirmDeleteContainer.Visible = false;
             btnBASave.Visible = true;
+            btnBADelete.Visible = true;
             pnlConfirmDeleteSpacer.Visible = false;
         }
 
@@ -314,12 +323,13 @@ namespace pririLio_Admin_Table_Management
                     {
                         cmd.Parameters.AddWithValue("@OriginalNumber", (object)strBA_ID ?? "");
                     }
+                    SqlConnection sCn = null;
                     try
                     {
                         int dupe = 0;
                         if (baID.Value == "")
                         {
-                            SqlConnection sCn = new SqlConnection(Session["cstr"].ToString());
+                            sCn = new SqlConnection(Session["cstr"].ToString());
                             sCn.Open();
                             SqlCommand sCmd = sCn.CreateCommand();
                             string strSQLWhere = "";
@@ -363,6 +373,13 @@ namespace pririLio_Admin_Table_Management
                     catch (Exception msgerror)
                     {
                         lblerror.Text = "<span style='color:red;padding-bottom:20px;'>" + msgerror.Message + "</span><br />&nbsp;<br />";
+                    }
+                    finally
+                    {
+                        if (sCn != null)
+                        {
+                            sCn.Close();
+                        }
                     }
                 }
             }

@@ -85,7 +85,7 @@ namespace pririLio_Admin_Table_Management
 
                     String strpassin = Request.QueryString["did"];
 
-                    if (strpassin != null)
+                    if (!string.IsNullOrEmpty(strpassin))
                     {
                         populateform(strpassin, 0);
                         // bagID is written here but never read in this page.
@@ -111,6 +111,7 @@ namespace pririLio_Admin_Table_Management
         /// </summary>
         protected void populateform(String strpassin, Int32 showerror)
         {
+            SqlConnection SqlX = null;
             try
             {
                 if (showerror == 0)
@@ -118,7 +119,7 @@ namespace pririLio_Admin_Table_Management
                     lblerror.Text = "";
                 }
 
-                SqlConnection SqlX = new SqlConnection(Session["cstr"].ToString());
+                SqlX = new SqlConnection(Session["cstr"].ToString());
                 SqlX.Open();
                 SqlCommand SqlC = SqlX.CreateCommand();
                 string wherestr = "";
@@ -154,6 +155,14 @@ namespace pririLio_Admin_Table_Management
             {
                 lblerror.Text = "<span style='color:red;padding-bottom:20px;'>" + ex.Message + "</span><br />&nbsp;<br />";
             }
+            finally
+            {
+                // Closing the connection also closes a reader left open by an exception.
+                if (SqlX != null)
+                {
+                    SqlX.Close();
+                }
+            }
         }
         protected void ClearNew(object sender, EventArgs e)
         {
@@ -186,6 +195,7 @@ namespace pririLio_Admin_Table_Management
         {
             pnlConfirmDeleteContainer.Visible = false;
             btnBASave.Visible = true;
+            btnBADelete.Visible = true;
             pnlConfirmDeleteSpacer.Visible = false;
         }
 
@@ -284,6 +294,7 @@ namespace pririLio_Admin_Table_Management
                         command.Parameters.AddWithValue("@OriginalDomain", strid ?? "");
                     }
 
+                    SqlConnection SqlXE = null;
                     try
                     {
                         // Check if domain exists if not insert
@@ -293,7 +304,7 @@ namespace pririLio_Admin_Table_Management
                         // this check and the insert.
                         if (baID.Value == "")
                         {
-                            SqlConnection SqlXE = new SqlConnection(Session["cstr"].ToString());
+                            SqlXE = new SqlConnection(Session["cstr"].ToString());
                             SqlXE.Open();
                             SqlCommand SqlCE = SqlXE.CreateCommand();
 
@@ -346,6 +357,13 @@ namespace pririLio_Admin_Table_Management
                     catch (Exception ex)
                     {
                         lblerror.Text = "<span style='color:red;padding-bottom:20px;'>" + ex.Message + "</span><br />&nbsp;<br />";
+                    }
+                    finally
+                    {
+                        if (SqlXE != null)
+                        {
+                            SqlXE.Close();
+                        }
                     }
                 }
             }

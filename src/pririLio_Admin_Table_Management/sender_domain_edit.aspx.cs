@@ -74,7 +74,7 @@ namespace pririLio_Admin_Table_Management
                     //check to see if page passed a query string value
                     string strpassin = Request.QueryString["did"];
 
-                    if (strpassin != null)
+                    if (!string.IsNullOrEmpty(strpassin))
                     {
                         populateform(strpassin, 0);
                         bagID.Value = strpassin;
@@ -162,6 +162,7 @@ namespace pririLio_Admin_Table_Management
         #region populateform
         protected void populateform(string strpassin, int showerror)
         {
+            SqlConnection conn = null;
             try
             {
                 if (showerror == 0)
@@ -170,7 +171,7 @@ namespace pririLio_Admin_Table_Management
                 }
 
 
-                SqlConnection conn = new SqlConnection(Session["cstr"].ToString());
+                conn = new SqlConnection(Session["cstr"].ToString());
                 conn.Open();
                 SqlCommand cmd = conn.CreateCommand();
 
@@ -224,6 +225,13 @@ namespace pririLio_Admin_Table_Management
 
                 lblerror.Text = "<span style='color:red;padding-bottom:20px;'>" + ex.Message + "</span><br />&nbsp;<br />";
             }
+            finally
+            {
+                if (conn != null)
+                {
+                    conn.Close();
+                }
+            }
         }
         #endregion
 
@@ -275,6 +283,7 @@ namespace pririLio_Admin_Table_Management
         {
             pnlConfirmDeleteContainer.Visible = false;
             btnBASave.Visible = true;
+            btnBADelete.Visible = true;
             pnlConfirmDeleteSpacer.Visible = false;
         }
 
@@ -396,6 +405,7 @@ namespace pririLio_Admin_Table_Management
 
                 using (SqlConnection conn = new SqlConnection(Session["cstr"].ToString()))
                 {
+                    SqlConnection conn2 = null;
                     try
                     {
                         using (SqlCommand cmd = new SqlCommand(ExecStr, conn))
@@ -413,7 +423,7 @@ namespace pririLio_Admin_Table_Management
                             gotrow = 0;
                             if (baID.Value == "")
                             {
-                                SqlConnection conn2 = new SqlConnection(Session["cstr"].ToString());
+                                conn2 = new SqlConnection(Session["cstr"].ToString());
                                 conn2.Open();
                                 SqlCommand cmd2 = conn2.CreateCommand();
 
@@ -473,6 +483,13 @@ namespace pririLio_Admin_Table_Management
                     catch (Exception ex)
                     {
                         lblerror.Text = "<span style='color:red;padding-bottom:20px;'>" + ex.Message + "</span><br />&nbsp;<br />";
+                    }
+                    finally
+                    {
+                        if (conn2 != null)
+                        {
+                            conn2.Close();
+                        }
                     }
                 }
             }
