@@ -107,7 +107,6 @@ namespace garbeLio
                                 if (SQLServerAdmin_Password != "")
                                 {
                                     txtSQLServerAdmin_Password.Text = DecryptStringAES(SQLServerAdmin_Password, cryptpass);
-                                    txtSQLServerAdmin_Password.Attributes.Add("value", DecryptStringAES(SQLServerAdmin_Password, cryptpass));
                                 }
 
                                 cn = configxml.SelectSingleNode("config/SQLServerUser_Username");
@@ -119,7 +118,6 @@ namespace garbeLio
                                 if (SQLServerUser_Password != "")
                                 {
                                     txtSQLServerUser_Password.Text = DecryptStringAES(SQLServerUser_Password, cryptpass);
-                                    txtSQLServerUser_Password.Attributes.Add("value", DecryptStringAES(SQLServerUser_Password, cryptpass));
                                 }
 
                                 cn = configxml.SelectSingleNode("config/SQLServerHostName");
@@ -371,7 +369,6 @@ namespace garbeLio
                                 if (SQLServerAdmin_Password != "")
                                 {
                                     txtSQLServerAdmin_Password.Text = DecryptStringAES(SQLServerAdmin_Password, cryptpass);
-                                    txtSQLServerAdmin_Password.Attributes.Add("value", DecryptStringAES(SQLServerAdmin_Password, cryptpass));
                                 }
 
                                 cn = configxml.SelectSingleNode("config/SQLServerUser_Username");
@@ -383,7 +380,6 @@ namespace garbeLio
                                 if (SQLServerUser_Password != "")
                                 {
                                     txtSQLServerUser_Password.Text = DecryptStringAES(SQLServerUser_Password, cryptpass);
-                                    txtSQLServerUser_Password.Attributes.Add("value", DecryptStringAES(SQLServerUser_Password, cryptpass));
                                 }
 
 
@@ -534,8 +530,9 @@ namespace garbeLio
             catch (SqlException)
             {
                 lblerror.Text = "There was a problem connecting to SQL please check your settings and try again.";
-                pnlHomePageImage.Visible = false;
-                pnlWizardForm.Visible = true;
+                // Only an admin gets the setup form (and the message in it).
+                pnlWizardForm.Visible = string.Equals((string)Session["userisadmin"], "True");
+                pnlHomePageImage.Visible = !pnlWizardForm.Visible;
                 if (ddlSQLSecurityMode.SelectedValue == "SQL Auth")
                 {
                     pnlUsers.Visible = true;
@@ -544,8 +541,8 @@ namespace garbeLio
             catch (Exception x)
             {
                 lblerror.Text = "There was a problem please check your settings and try again. <br /><br />"+x.ToString();
-                pnlHomePageImage.Visible = false;
-                pnlWizardForm.Visible = true;
+                pnlWizardForm.Visible = string.Equals((string)Session["userisadmin"], "True");
+                pnlHomePageImage.Visible = !pnlWizardForm.Visible;
                 if (ddlSQLSecurityMode.SelectedValue == "SQL Auth")
                 {
                     pnlUsers.Visible = true;
@@ -555,9 +552,34 @@ namespace garbeLio
 
         protected void SaveConfig(object sender, EventArgs e)
         {
+            // Once a configuration is saved, only an admin may change it.
+            if (File.Exists(Server.MapPath("~/pririLio_webconfig.xml")) && !string.Equals((string)Session["userisadmin"], "True"))
+            {
+                lblerror.Text = "You must be an administrator to access this form.";
+                return;
+            }
 
             try
             {
+                // The saved passwords are not sent to the browser, so a password box left empty
+                // keeps the saved password.
+                if (File.Exists(Server.MapPath("~/pririLio_webconfig.xml")))
+                {
+                    XmlDocument savedxml = new XmlDocument();
+                    savedxml.XmlResolver = null;
+                    savedxml.Load(Server.MapPath("~/pririLio_webconfig.xml"));
+                    string savedpassword = savedxml.SelectSingleNode("config/SQLServerAdmin_Password").InnerText;
+                    if (txtSQLServerAdmin_Password.Text == "" && savedpassword != "")
+                    {
+                        txtSQLServerAdmin_Password.Text = DecryptStringAES(savedpassword, cryptpass);
+                    }
+                    savedpassword = savedxml.SelectSingleNode("config/SQLServerUser_Password").InnerText;
+                    if (txtSQLServerUser_Password.Text == "" && savedpassword != "")
+                    {
+                        txtSQLServerUser_Password.Text = DecryptStringAES(savedpassword, cryptpass);
+                    }
+                }
+
                 XmlWriterSettings xl = new XmlWriterSettings();
                 xl.Indent = true;
                 xl.NewLineOnAttributes = true;

@@ -40,6 +40,11 @@ namespace garbeLio
 
     protected void Page_Load(object sender, EventArgs e)
     {
+      // Once a configuration is saved, only an admin may read it here.
+      if (File.Exists(Server.MapPath("~/pririLio_webconfig.xml")) && !string.Equals(Session["userisadmin"] as string, "True"))
+      {
+        Response.Redirect("default.aspx?");
+      }
       if (!Page.IsPostBack)
       {
         String blank = "UNKNOWN USER";

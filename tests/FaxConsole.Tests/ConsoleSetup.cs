@@ -35,6 +35,11 @@ public static class ConsoleSetup
         change?.Invoke(values);
         var admin = Browser.Admin();
         await admin.Get("default.aspx?config=true");
+        if (admin.ById("txtSQLServerAdmin_Password") == null)
+        {
+            // A saved Windows mode hides the SQL logins until the mode is set back to SQL.
+            await admin.Post(new Dictionary<string, string> { ["ddlSQLConnectionMode"] = "SQL" }, target: "ddlSQLConnectionMode");
+        }
         await admin.Post(values, button: "btnSaveConfig");
         Assert.Contains("Configuration Saved.", admin.Text);
         return admin;

@@ -6,7 +6,7 @@ public class DiagnosticsTests
     public async Task DiagnosticsListConfigGroupChecksAndDatabaseVersion()
     {
         await ConsoleSetup.Save();
-        var admin = Browser.Admin();
+        var admin = await ConsoleSetup.SignIn(Browser.Admin());
         await admin.Get("_test.aspx");
         string text = admin.Text;
         Assert.Contains("LOGIN_NAME: CONSOLE/admin", text);
@@ -16,6 +16,11 @@ public class DiagnosticsTests
         Assert.Contains("Session userisadmin: True", text);
         Assert.Contains("DB Version: 1.0.0", text);
         Assert.DoesNotContain("SQL CONNECTION Problem", text);
+
+        var op = await ConsoleSetup.SignIn(Browser.Operator());
+        await op.Get("_test.aspx");
+        Assert.EndsWith("default.aspx?", op.Url.ToString());
+        Assert.DoesNotContain("SQLServerAdmin_Username", op.Text);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System.Net;
+using System.Text;
 using System.Xml;
 
 namespace FaxConsole.Tests;
@@ -29,6 +30,15 @@ public class HomeTests
             Assert.DoesNotContain("Pass1", saved);
             Assert.True(Convert.FromBase64String(saved).Length > 16);
         }
+
+        // The saved passwords are not sent back to the browser; a save with their boxes left empty keeps them.
+        await admin.Get("default.aspx?config=true");
+        string viewState = Encoding.UTF8.GetString(Convert.FromBase64String(admin.ById("__VIEWSTATE").GetAttribute("value")));
+        Assert.DoesNotContain("Pass1", admin.Document.DocumentElement.OuterHtml + viewState);
+        await admin.Post(button: "btnSaveConfig");
+        var next = Browser.Admin();
+        await next.Get("default.aspx");
+        Assert.Contains("DB Version: 1.0.0", next.Document.QuerySelector(".footer").TextContent);
     }
 
     [Fact]
@@ -73,6 +83,13 @@ public class HomeTests
         Assert.Contains("Inbound DDIs", menu);
         Assert.DoesNotContain("Sender Domains", menu);
         Assert.DoesNotContain("Configuration", menu);
+
+        await op.Get("default.aspx?config=true");
+        await op.Post(new Dictionary<string, string> { ["txtGroupAdmin"] = "FaxOperators" }, button: "btnSaveConfig");
+        Assert.Contains("You must be an administrator to access this form.", op.Text);
+        var config = new XmlDocument();
+        config.Load(ConsoleSetup.ConfigFile);
+        Assert.Equal("FaxAdmins", config.SelectSingleNode("config/WindowsAdminGroupName").InnerText);
     }
 
     [Fact]
@@ -87,14 +104,19 @@ public class HomeTests
     }
 
     [Fact]
-    public async Task WrongSqlPasswordShowsConnectionProblemAndSetupForm()
+    public async Task WrongSqlPasswordShowsConnectionProblemAndSetupFormToAdminOnly()
     {
-        await ConsoleSetup.Save(v => v["txtSQLServerAdmin_Password"] = "WrongPass");
+        await ConsoleSetup.Save(v => v["txtSQLServerAdmin_Password"] = v["txtSQLServerUser_Password"] = "WrongPass");
         var admin = Browser.Admin();
         await admin.Get("default.aspx");
         Assert.Contains("There was a problem connecting to SQL please check your settings and try again.", admin.Text);
         Assert.NotNull(admin.ById("txtSQLServerHostName"));
         Assert.Contains("DB Version: NO CONNECTION", admin.Document.QuerySelector(".footer").TextContent);
+
+        var op = Browser.Operator();
+        await op.Get("default.aspx");
+        Assert.Null(op.ById("txtSQLServerHostName"));
+        Assert.DoesNotContain("There was a problem", op.Text);
     }
 
     [Fact]
