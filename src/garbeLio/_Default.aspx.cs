@@ -1090,7 +1090,7 @@ namespace garbeLio
 
                 if (SQLServerPort1 != "")
                 {
-                    returnstring = returnstring.Replace("[:port]", ":" + SQLServerPort1);
+                    returnstring = returnstring.Replace("[:port]", "," + SQLServerPort1);
                 }
                 else
                 {

@@ -335,7 +335,7 @@ namespace garbeLio
             cstr = cstr.Replace("[express]", "");
             if (SQLServerPort != "")
             {
-              cstr = cstr.Replace("[:port]", ":" + SQLServerPort);
+              cstr = cstr.Replace("[:port]", "," + SQLServerPort);
             }
             else
             {
@@ -416,7 +416,7 @@ namespace garbeLio
             cstr2 = cstr2.Replace("[express]", "");
             if (SQLServerPort != "")
             {
-              cstr2 = cstr2.Replace("[:port]", ":" + SQLServerPort);
+              cstr2 = cstr2.Replace("[:port]", "," + SQLServerPort);
             }
             else
             {

@@ -5,7 +5,7 @@ public class DiagnosticsTests
     [Fact]
     public async Task DiagnosticsListConfigGroupChecksAndDatabaseVersion()
     {
-        await ConsoleSetup.Save();
+        await ConsoleSetup.Save(v => v["txtSQLServerPort"] = "1433");
         var admin = await ConsoleSetup.SignIn(Browser.Admin());
         await admin.Get("_test.aspx");
         string text = admin.Text;

@@ -57,7 +57,7 @@ public class HomeTests
     [Fact]
     public async Task AdminReturnVisitShowsFooterVersionAndAdminMenu()
     {
-        await ConsoleSetup.Save();
+        await ConsoleSetup.Save(v => v["txtSQLServerPort"] = "1433");
         var admin = Browser.Admin();
         await admin.Get("default.aspx");
         string footer = admin.Document.QuerySelector(".footer").TextContent;
