@@ -123,8 +123,9 @@ namespace garbeLio
             {
                 return;
             }
-            // An empty phrase means no WHERE clause and no parameter, so every row is returned.
-            RadGrid1.DataSource = this.GetDataTable("");
+            // The search box keeps its phrase across postbacks, so paging and sorting keep the
+            // search; an empty box returns every row.
+            RadGrid1.DataSource = this.GetDataTable(txtDomain.Text);
         }
 
 

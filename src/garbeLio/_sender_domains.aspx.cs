@@ -59,6 +59,7 @@ namespace garbeLio
                 {
                     RadTabStrip2.SelectedIndex = 1;
                     RadMultiPage2.SelectedIndex = 1;
+                    btnNew.Visible = false;
                 }
             }
 
@@ -106,12 +107,11 @@ namespace garbeLio
         }
 
         /// <summary>
-        /// Always loads the unfiltered list, so after a search a page or sort change drops the
-        /// search filter.
+        /// Loads the rows matching the search box, so a page or sort change keeps the search.
         /// </summary>
         private void LoadDataForRadGrid1()
         {
-            RadGrid1.DataSource = GetDataTable("");
+            RadGrid1.DataSource = GetDataTable(txtDomain.Text);
         }
         protected void RadGrid2_PageSizeChanged(object sender, GridPageSizeChangedEventArgs e)
         {
@@ -130,7 +130,7 @@ namespace garbeLio
 
         private void LoadDataForRadGrid2()
         {
-            RadGrid2.DataSource = GetDataTable2("");
+            RadGrid2.DataSource = GetDataTable2(txtUser.Text);
         }
         public DataTable GetDataTable(string SearchPhrase)
         {
@@ -233,11 +233,10 @@ namespace garbeLio
                 GridDataItem item = (GridDataItem)e.Item;
 
 
-                // The address key goes into the query string without URL encoding, so '+', '&' or
-                // '#' in it would reach the edit page changed.
+                // The address key is URL-encoded, so '+', '&' or '#' in it reach the edit page unchanged.
                 string strpassin = item.GetDataKeyValue("Provisioning_Sender_Domains_EmailAddress").ToString();
 
-                Response.Redirect("sender_domain_edit.aspx?t=1&did=" + strpassin);
+                Response.Redirect("sender_domain_edit.aspx?t=1&did=" + Server.UrlEncode(strpassin));
             }
 
         }
@@ -251,7 +250,7 @@ namespace garbeLio
 
                 string strpassin = item.GetDataKeyValue("Provisioning_Sender_Domains_EmailAddress").ToString();
                 // t=2 tells the edit page the record came from the Specific Users tab.
-                Response.Redirect("sender_domain_edit.aspx?t=2&did=" + strpassin);
+                Response.Redirect("sender_domain_edit.aspx?t=2&did=" + Server.UrlEncode(strpassin));
             }
 
         }

@@ -60,9 +60,8 @@ namespace garbeLio
         }
 
         public void search(object sender, System.EventArgs e) {
-            // Search binds immediately with the typed phrase, but the paging and sort handlers
-            // reload with an empty phrase, so a search is dropped as soon as the grid is paged or
-            // sorted.
+            // Search binds immediately with the typed phrase; the paging and sort handlers reload
+            // with the same phrase from the search box.
             RadGrid1.DataSource = GetDataTable(txtDomain.Text);
             RadGrid1.DataBind();
         }
@@ -82,7 +81,7 @@ namespace garbeLio
         private void LoadDataForRadGrid1()        {
             // No DataBind call here; the grid is left to bind itself from DataSource when it
             // renders.
-            RadGrid1.DataSource = GetDataTable("");
+            RadGrid1.DataSource = GetDataTable(txtDomain.Text);
         }
 
         public DataTable GetDataTable(String SearchPhrase)
@@ -145,10 +144,10 @@ namespace garbeLio
             if (e.Item is GridDataItem)
             {
                 GridDataItem item = (GridDataItem)e.Item;
-                // The domain value is put into the URL without encoding, so characters such as &
-                // or # in a domain change the query string that is sent.
+                // The domain value is URL-encoded, so characters such as & or # reach the edit page
+                // unchanged.
                 string strpassin = item.GetDataKeyValue("Provisioning_Sender_Dest_Domain").ToString();
-                Response.Redirect("destination_domain_edit.aspx?t=1&did=" + strpassin);
+                Response.Redirect("destination_domain_edit.aspx?t=1&did=" + Server.UrlEncode(strpassin));
             }
         }
     }

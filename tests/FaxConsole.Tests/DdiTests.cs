@@ -39,6 +39,8 @@ public class DdiTests
 
         await admin.Post(new Dictionary<string, string> { ["txtDomain"] = "ACC2" }, button: "btnSearch");
         Assert.Equal(8, Numbers(admin).Count);
+        await admin.Click("DDI Number");
+        Assert.Equal(8, Numbers(admin).Count);
     }
 
     [Fact]

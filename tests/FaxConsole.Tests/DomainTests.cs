@@ -46,6 +46,8 @@ public class DomainTests
         Assert.Equal(new[] { "*@acme.com", "*@globex.com" }, Keys(admin));
         await admin.Post(new Dictionary<string, string> { ["txtDomain"] = "glo" }, button: "btnSearch");
         Assert.Equal(new[] { "*@globex.com" }, Keys(admin));
+        await admin.Click("Email Address");
+        Assert.Equal(new[] { "*@globex.com" }, Keys(admin));
 
         await admin.Click("Specific Users");
         Assert.Equal("Specific Users", SelectedTab(admin));
@@ -101,22 +103,24 @@ public class DomainTests
         Assert.Contains("New Specific User", admin.Text);
         Assert.Equal("Specific User", SelectedTab(admin));
 
-        var user = new Dictionary<string, string> { ["txtProvisioning_Sender_Domains_EmailAddress"] = "carol@acme.com" };
+        var user = new Dictionary<string, string> { ["txtProvisioning_Sender_Domains_EmailAddress"] = "carol+fax@acme.com" };
         await admin.Post(user, button: "btnBASave");
-        Assert.Contains("carol@acme.com created.", admin.Text);
+        Assert.Contains("carol+fax@acme.com created.", admin.Text);
         Assert.Equal("Specific User", SelectedTab(admin));
         await admin.Post(user, button: "btnBASave");
         Assert.Contains("already exists", admin.Text);
 
-        await admin.Get("sender_domain_edit.aspx?t=2&did=carol@acme.com");
+        await admin.Get("sender_domains.aspx?t=2");
+        await admin.Click("Edit", admin.Document.QuerySelectorAll(".RadGrid tr").Where(Browser.Shown).First(r => r.TextContent.Contains("carol+fax")));
         Assert.Contains("Edit Specific User", admin.Text);
+        Assert.Equal("carol+fax@acme.com", admin.ById("txtProvisioning_Sender_Domains_EmailAddress").GetAttribute("value"));
         await admin.Post(button: "btnBADelete");
-        Assert.Contains("Delete the sender carol@acme.com?", admin.Text);
+        Assert.Contains("Delete the sender carol+fax@acme.com?", admin.Text);
         await admin.Post(button: "btnCancelDelete");
         Assert.DoesNotContain("Delete the sender", admin.Text);
         await admin.Post(button: "btnBACancel");
         Assert.Equal("Specific Users", SelectedTab(admin));
-        Assert.Contains("carol@acme.com", admin.Text);
+        Assert.Contains("carol+fax@acme.com", admin.Text);
     }
 
     [Fact]
@@ -130,6 +134,8 @@ public class DomainTests
             await admin.Post(new Dictionary<string, string> { ["txtDomain"] = phrase }, button: "btnSearch");
             Assert.Equal(new[] { expected }, Keys(admin));
         }
+        await admin.Click("Domain");
+        Assert.Equal(new[] { "umbrella.org" }, Keys(admin));
     }
 
     [Fact]
