@@ -36,9 +36,10 @@ namespace garbeLio
                 //get schema version
                 if (Session["cstr"] != null)
                 {
+                    SqlConnection conn = null;
                     try
                     {
-                        SqlConnection conn = new SqlConnection(Session["cstr"].ToString());
+                        conn = new SqlConnection(Session["cstr"].ToString());
                         conn.Open();
                         SqlCommand cmd = conn.CreateCommand();
 
@@ -60,6 +61,13 @@ namespace garbeLio
                     catch
                     {
                         txtlogin.Text += " DB Version: NO CONNECTION";
+                    }
+                    finally
+                    {
+                        if (conn != null)
+                        {
+                            conn.Close();
+                        }
                     }
                 }
                 else

@@ -48,7 +48,7 @@ namespace garbeLio
         protected void Page_Load(object sender, EventArgs e)
         {
             
-
+            SqlConnection sqlcon = null;
             try
             {
 
@@ -252,7 +252,7 @@ namespace garbeLio
 
                                     sSQL = "SELECT * from Tbl_Provisioning_Version";
 
-                                    SqlConnection sqlcon = new SqlConnection(Session["cstr"].ToString());
+                                    sqlcon = new SqlConnection(Session["cstr"].ToString());
                                     sqlcon.Open();
                                     SqlCommand sqlcmd = sqlcon.CreateCommand();
 
@@ -546,6 +546,13 @@ namespace garbeLio
                 if (ddlSQLSecurityMode.SelectedValue == "SQL Auth")
                 {
                     pnlUsers.Visible = true;
+                }
+            }
+            finally
+            {
+                if (sqlcon != null)
+                {
+                    sqlcon.Close();
                 }
             }
         }

@@ -427,11 +427,12 @@ namespace garbeLio
             {
               test += "Session cstr: " + cstr2 + "<br />";
             }
+            SqlConnection cnn = null;
             try
             {
               if (Session["userisadmin"] != "UNKNOWN USER")
               {
-                SqlConnection cnn = new SqlConnection(Session["cstr"].ToString());
+                cnn = new SqlConnection(Session["cstr"].ToString());
                 cnn.Open();
                 SqlCommand cmd = cnn.CreateCommand();
                 cmd.CommandText = "SELECT * from Tbl_Provisioning_Version";
@@ -457,6 +458,13 @@ namespace garbeLio
             catch (Exception e1)
             {
               test += "SQL CONNECTION Problem: " + e1.Message + "<br />";
+            }
+            finally
+            {
+              if (cnn != null)
+              {
+                cnn.Close();
+              }
             }
           }
           else
