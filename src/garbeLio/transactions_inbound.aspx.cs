@@ -376,7 +376,7 @@ namespace garbeLio
                 }
                 else if (row["Transactions_RX_SMTP_to_recipient_Result"].ToString() == "1")
                 {
-                    row["Transactions_RX_SMTP_to_recipient_Result_filter"] = "Failed";
+                    row["Transactions_RX_SMTP_to_recipient_Result_filter"] = "Fail";
                 }
 
                 if (row["Transactions_RX_UNC_Copy_Result"].ToString() == "-1")
@@ -465,13 +465,15 @@ namespace garbeLio
                         DateWhere2 = DateWhere2 + " where";
                     }
                     DateWhere2 = DateWhere2 + " Transactions_RX_DateTime_Received <= '" + EndDateIn.ToString("yyyy-MM-dd");
+                    // The end time takes in its whole minute: .997 is the last value a SQL Server
+                    // datetime holds within a second.
                     if (EndTimeIn != "")
                     {
-                        DateWhere2 = DateWhere2 + " " + FormatTime(EndTimeIn) + ":00.000'";
+                        DateWhere2 = DateWhere2 + " " + FormatTime(EndTimeIn) + ":59.997'";
                     }
                     else
                     {
-                        DateWhere2 = DateWhere2 + " 23:59:00.000'";
+                        DateWhere2 = DateWhere2 + " 23:59:59.997'";
                     }
                     SQLWhere = SQLWhere + "" + DateWhere2;
                 }
