@@ -98,11 +98,11 @@ namespace garbeLio
                                 configxml.Load(Server.MapPath("~/pririLio_webconfig.xml"));
 
                                 XmlNode cn = configxml.SelectSingleNode("config/SQLServerAdmin_Username");
-                                SQLServerAdmin_Username = cn.InnerXml;
+                                SQLServerAdmin_Username = cn.InnerText;
                                 txtSQLServerAdmin_Username.Text = SQLServerAdmin_Username;
 
                                 cn = configxml.SelectSingleNode("config/SQLServerAdmin_Password");
-                                SQLServerAdmin_Password = cn.InnerXml;
+                                SQLServerAdmin_Password = cn.InnerText;
 
                                 if (SQLServerAdmin_Password != "")
                                 {
@@ -110,56 +110,56 @@ namespace garbeLio
                                 }
 
                                 cn = configxml.SelectSingleNode("config/SQLServerUser_Username");
-                                SQLServerUser_Username = cn.InnerXml;
+                                SQLServerUser_Username = cn.InnerText;
                                 txtSQLServerUser_Username.Text = SQLServerUser_Username;
 
                                 cn = configxml.SelectSingleNode("config/SQLServerUser_Password");
-                                SQLServerUser_Password = cn.InnerXml;
+                                SQLServerUser_Password = cn.InnerText;
                                 if (SQLServerUser_Password != "")
                                 {
                                     txtSQLServerUser_Password.Text = DecryptStringAES(SQLServerUser_Password, cryptpass);
                                 }
 
                                 cn = configxml.SelectSingleNode("config/SQLServerHostName");
-                                SQLServerHostName = cn.InnerXml;
+                                SQLServerHostName = cn.InnerText;
                                 txtSQLServerHostName.Text = SQLServerHostName;
 
                                 cn = configxml.SelectSingleNode("config/SQLServerPort");
-                                SQLServerPort = cn.InnerXml;
+                                SQLServerPort = cn.InnerText;
                                 txtSQLServerPort.Text = SQLServerPort;
 
                                 cn = configxml.SelectSingleNode("config/SQLServerCatalogue");
-                                SQLServerCatalogue = cn.InnerXml;
+                                SQLServerCatalogue = cn.InnerText;
                                 txtSQLServerCatalogue.Text = SQLServerCatalogue;
 
                                 cn = configxml.SelectSingleNode("config/SQLServerCatalogueArchive");
-                                SQLServerCatalogueArchive = cn.InnerXml;
+                                SQLServerCatalogueArchive = cn.InnerText;
                                 txtSQLServerCatalogueArchive.Text = SQLServerCatalogueArchive;
 
                                 cn = configxml.SelectSingleNode("config/SQLServerTblPrefix");
-                                SQLServerTblPrefix = cn.InnerXml;
+                                SQLServerTblPrefix = cn.InnerText;
 
                                 cn = configxml.SelectSingleNode("config/WindowsAdminGroupName");
-                                WindowsAdminGroupName = cn.InnerXml;
+                                WindowsAdminGroupName = cn.InnerText;
 
                                 cn = configxml.SelectSingleNode("config/SQLServerExpressString");
-                                SQLServerExpressString = cn.InnerXml;
+                                SQLServerExpressString = cn.InnerText;
                                 txtSQLServerExpress.Text = SQLServerExpressString;
 
                                 cn = configxml.SelectSingleNode("config/CloudResourcesURL");
-                                CloudResourcesURL = cn.InnerXml;
+                                CloudResourcesURL = cn.InnerText;
                                 txtCloudResourcesURL.Text = CloudResourcesURL;
 
                                 cn = configxml.SelectSingleNode("config/WindowsAdminGroupName");
-                                WindowsAdminGroupName = cn.InnerXml;
+                                WindowsAdminGroupName = cn.InnerText;
                                 txtGroupAdmin.Text = WindowsAdminGroupName;
 
                                 cn = configxml.SelectSingleNode("config/WindowsOpsGroupName");
-                                WindowsOpsGroupName = cn.InnerXml;
+                                WindowsOpsGroupName = cn.InnerText;
                                 txtGroupOps.Text = WindowsOpsGroupName;
 
                                 cn = configxml.SelectSingleNode("config/ConnectionMode");
-                                ConnectionMode = cn.InnerXml;
+                                ConnectionMode = cn.InnerText;
 
                                 if (ConnectionMode != "")
                                 {
@@ -176,7 +176,7 @@ namespace garbeLio
                                 }
 
                                 cn = configxml.SelectSingleNode("config/PersistMode");
-                                PersistMode = cn.InnerXml;
+                                PersistMode = cn.InnerText;
 
                                 if (PersistMode != "")
                                 {
@@ -184,7 +184,7 @@ namespace garbeLio
                                 }
 
                                 cn = configxml.SelectSingleNode("config/SecurityMode");
-                                SecurityMode = cn.InnerXml;
+                                SecurityMode = cn.InnerText;
 
                                 if (SecurityMode != "")
                                 {
@@ -194,7 +194,7 @@ namespace garbeLio
                                 cn = configxml.SelectSingleNode("config/OpsDDI");
                                 if (cn.HasChildNodes)
                                 {
-                                    OpsDDI = cn.InnerXml;
+                                    OpsDDI = cn.InnerText;
 
                                     if (OpsDDI != "")
                                     {
@@ -205,7 +205,7 @@ namespace garbeLio
                                 cn = configxml.SelectSingleNode("config/OpsLOGS");
                                 if (cn.HasChildNodes)
                                 {
-                                    OpsLOGS = cn.InnerXml;
+                                    OpsLOGS = cn.InnerText;
 
                                     if (OpsLOGS != "")
                                     {
@@ -360,11 +360,11 @@ namespace garbeLio
                                 configxml.Load(Server.MapPath("~/pririLio_webconfig.xml"));
 
                                 XmlNode cn = configxml.SelectSingleNode("config/SQLServerAdmin_Username");
-                                SQLServerAdmin_Username = cn.InnerXml;
+                                SQLServerAdmin_Username = cn.InnerText;
                                 txtSQLServerAdmin_Username.Text = SQLServerAdmin_Username;
 
                                 cn = configxml.SelectSingleNode("config/SQLServerAdmin_Password");
-                                SQLServerAdmin_Password = cn.InnerXml;
+                                SQLServerAdmin_Password = cn.InnerText;
 
                                 if (SQLServerAdmin_Password != "")
                                 {
@@ -372,11 +372,11 @@ namespace garbeLio
                                 }
 
                                 cn = configxml.SelectSingleNode("config/SQLServerUser_Username");
-                                SQLServerUser_Username = cn.InnerXml;
+                                SQLServerUser_Username = cn.InnerText;
                                 txtSQLServerUser_Username.Text = SQLServerUser_Username;
 
                                 cn = configxml.SelectSingleNode("config/SQLServerUser_Password");
-                                SQLServerUser_Password = cn.InnerXml;
+                                SQLServerUser_Password = cn.InnerText;
                                 if (SQLServerUser_Password != "")
                                 {
                                     txtSQLServerUser_Password.Text = DecryptStringAES(SQLServerUser_Password, cryptpass);
@@ -384,38 +384,38 @@ namespace garbeLio
 
 
                                 cn = configxml.SelectSingleNode("config/SQLServerHostName");
-                                SQLServerHostName = cn.InnerXml;
+                                SQLServerHostName = cn.InnerText;
                                 txtSQLServerHostName.Text = SQLServerHostName;
 
                                 cn = configxml.SelectSingleNode("config/SQLServerPort");
-                                SQLServerPort = cn.InnerXml;
+                                SQLServerPort = cn.InnerText;
                                 txtSQLServerPort.Text = SQLServerPort;
 
                                 cn = configxml.SelectSingleNode("config/SQLServerCatalogue");
-                                SQLServerCatalogue = cn.InnerXml;
+                                SQLServerCatalogue = cn.InnerText;
                                 txtSQLServerCatalogue.Text = SQLServerCatalogue;
 
                                 cn = configxml.SelectSingleNode("config/SQLServerCatalogueArchive");
-                                SQLServerCatalogueArchive = cn.InnerXml;
+                                SQLServerCatalogueArchive = cn.InnerText;
                                 txtSQLServerCatalogueArchive.Text = SQLServerCatalogueArchive;
 
                                 cn = configxml.SelectSingleNode("config/SQLServerTblPrefix");
-                                SQLServerTblPrefix = cn.InnerXml;
+                                SQLServerTblPrefix = cn.InnerText;
 
                                 cn = configxml.SelectSingleNode("config/WindowsAdminGroupName");
-                                WindowsAdminGroupName = cn.InnerXml;
+                                WindowsAdminGroupName = cn.InnerText;
                                 txtGroupAdmin.Text = WindowsAdminGroupName;
 
                                 cn = configxml.SelectSingleNode("config/WindowsOpsGroupName");
-                                WindowsOpsGroupName = cn.InnerXml;
+                                WindowsOpsGroupName = cn.InnerText;
                                 txtGroupOps.Text = WindowsOpsGroupName;
 
                                 cn = configxml.SelectSingleNode("config/SQLServerExpressString");
-                                SQLServerExpressString = cn.InnerXml;
+                                SQLServerExpressString = cn.InnerText;
                                 txtSQLServerExpress.Text = SQLServerExpressString;
 
                                 cn = configxml.SelectSingleNode("config/ConnectionMode");
-                                ConnectionMode = cn.InnerXml;
+                                ConnectionMode = cn.InnerText;
 
                                 if (ConnectionMode != "")
                                 {
@@ -433,7 +433,7 @@ namespace garbeLio
 
 
                                 cn = configxml.SelectSingleNode("config/PersistMode");
-                                PersistMode = cn.InnerXml;
+                                PersistMode = cn.InnerText;
 
                                 if (PersistMode != "")
                                 {
@@ -441,7 +441,7 @@ namespace garbeLio
                                 }
 
                                 cn = configxml.SelectSingleNode("config/SecurityMode");
-                                SecurityMode = cn.InnerXml;
+                                SecurityMode = cn.InnerText;
 
                                 if (SecurityMode != "")
                                 {
@@ -449,11 +449,11 @@ namespace garbeLio
                                 }
 
                                 cn = configxml.SelectSingleNode("config/CloudResourcesURL");
-                                CloudResourcesURL = cn.InnerXml;
+                                CloudResourcesURL = cn.InnerText;
                                 txtCloudResourcesURL.Text = CloudResourcesURL;
 
                                 cn = configxml.SelectSingleNode("config/OpsDDI");
-                                OpsDDI = cn.InnerXml;
+                                OpsDDI = cn.InnerText;
 
                                 if (OpsDDI != "")
                                 {
@@ -461,7 +461,7 @@ namespace garbeLio
                                 }
 
                                 cn = configxml.SelectSingleNode("config/OpsLOGS");
-                                OpsLOGS = cn.InnerXml;
+                                OpsLOGS = cn.InnerText;
 
                                 if (OpsLOGS != "")
                                 {

@@ -27,43 +27,42 @@ namespace msXsms_Admin_Table_Management
                     objXMLDoc.XmlResolver = null;
                     objXMLDoc.Load(Server.MapPath("~/pririLio_webconfig.xml"));
 
-                    // Each node is read in turn. If any node is missing, InnerXml throws on null
+                    // Each node is read in turn. If any node is missing, InnerText throws on null
                     // and the catch below stops the loading. Keys read before that point stay set;
                     // the rest stay unset until the application restarts.
                     XmlNode objXMLNode = objXMLDoc.SelectSingleNode("config/SQLServerAdmin_Username");
-                    // InnerXml keeps any markup or entity escapes, so a value containing "&" is
-                    // stored as "&amp;".
-                    Application["SQLServerAdmin_Username"] = (object)objXMLNode.InnerXml;
+                    // InnerText undoes the entity escapes, so a value containing "&" is stored as is.
+                    Application["SQLServerAdmin_Username"] = (object)objXMLNode.InnerText;
 
                     objXMLNode = objXMLDoc.SelectSingleNode("config/SQLServerAdmin_Password");
-                    Application["SQLServerAdmin_Password"] = (object)objXMLNode.InnerXml;
+                    Application["SQLServerAdmin_Password"] = (object)objXMLNode.InnerText;
 
                     objXMLNode = objXMLDoc.SelectSingleNode("config/SQLServerUser_Username");
-                    Application["SQLServerUser_Username"] = (object)objXMLNode.InnerXml;
+                    Application["SQLServerUser_Username"] = (object)objXMLNode.InnerText;
 
                     objXMLNode = objXMLDoc.SelectSingleNode("config/SQLServerUser_Password");
-                    Application["SQLServerUser_Password"] = (object)objXMLNode.InnerXml;
+                    Application["SQLServerUser_Password"] = (object)objXMLNode.InnerText;
 
                     objXMLNode = objXMLDoc.SelectSingleNode("config/SQLServerHostName");
-                    Application["SQLServerHostName"] = (object)objXMLNode.InnerXml;
+                    Application["SQLServerHostName"] = (object)objXMLNode.InnerText;
 
                     objXMLNode = objXMLDoc.SelectSingleNode("config/SQLServerPort");
-                    Application["SQLServerPort"] = (object)objXMLNode.InnerXml;
+                    Application["SQLServerPort"] = (object)objXMLNode.InnerText;
 
                     objXMLNode = objXMLDoc.SelectSingleNode("config/SQLServerCatalogue");
-                    Application["SQLServerCatalogue"] = (object)objXMLNode.InnerXml;
+                    Application["SQLServerCatalogue"] = (object)objXMLNode.InnerText;
 
                     objXMLNode = objXMLDoc.SelectSingleNode("config/SQLServerCatalogueArchive");
-                    Application["SQLServerCatalogueArchive"] = (object)objXMLNode.InnerXml;
+                    Application["SQLServerCatalogueArchive"] = (object)objXMLNode.InnerText;
 
                     objXMLNode = objXMLDoc.SelectSingleNode("config/SQLServerTblPrefix");
-                    Application["SQLServerTblPrefix"] = (object)objXMLNode.InnerXml;
+                    Application["SQLServerTblPrefix"] = (object)objXMLNode.InnerText;
 
                     objXMLNode = objXMLDoc.SelectSingleNode("config/WindowsAdminGroupName");
-                    Application["WindowsAdminGroupName"] = (object)objXMLNode.InnerXml;
+                    Application["WindowsAdminGroupName"] = (object)objXMLNode.InnerText;
 
                     objXMLNode = objXMLDoc.SelectSingleNode("config/SQLServerExpressString");
-                    Application["SQLServerExpressString"] = (object)objXMLNode.InnerXml;
+                    Application["SQLServerExpressString"] = (object)objXMLNode.InnerText;
                 }
             }
             catch { }

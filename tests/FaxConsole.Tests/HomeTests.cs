@@ -18,7 +18,9 @@ public class HomeTests
 
         await admin.Get("default.aspx?config=true");
         Assert.NotNull(admin.ById("txtSQLServerHostName"));
-        await admin.Post(ConsoleSetup.Values(), button: "btnSaveConfig");
+        var values = ConsoleSetup.Values();
+        values["txtCloudResourcesURL"] = "https://cloud.example.com/fax?a=1&b=2";
+        await admin.Post(values, button: "btnSaveConfig");
         Assert.Contains("Configuration Saved.", admin.Text);
 
         var config = new XmlDocument();
@@ -33,6 +35,7 @@ public class HomeTests
 
         // The saved passwords are not sent back to the browser; a save with their boxes left empty keeps them.
         await admin.Get("default.aspx?config=true");
+        Assert.Equal("https://cloud.example.com/fax?a=1&b=2", admin.ById("txtCloudResourcesURL").GetAttribute("value"));
         string viewState = Encoding.UTF8.GetString(Convert.FromBase64String(admin.ById("__VIEWSTATE").GetAttribute("value")));
         Assert.DoesNotContain("Pass1", admin.Document.DocumentElement.OuterHtml + viewState);
         await admin.Post(button: "btnSaveConfig");
