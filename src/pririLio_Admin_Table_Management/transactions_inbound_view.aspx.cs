@@ -312,9 +312,9 @@ namespace pririLio_Admin_Table_Management
 
                         txtTransactions_RX_Routed_to_UNC_Path.Text = myReader4["Transactions_RX_Routed_to_UNC_Path"].ToString();
 
-                        // The text box HTML-encodes the log when it renders, so markup inside it
-                        // shows as text rather than being rendered.
-                        txtTransactions_RX_DETAILED_LOGS.Text = myReader4["Transactions_RX_DETAILED_LOGS"].ToString();
+                        // The log is HTML-encoded before it is placed in the text box, so the box
+                        // posts no '<' back that request validation would refuse.
+                        txtTransactions_RX_DETAILED_LOGS.Text = Server.HtmlEncode(myReader4["Transactions_RX_DETAILED_LOGS"].ToString());
                     }
                 }
                 // If an exception skips these lines, the finally block closes the connection and

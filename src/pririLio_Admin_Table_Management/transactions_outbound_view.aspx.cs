@@ -298,8 +298,8 @@ namespace pririLio_Admin_Table_Management
                         txtTransactions_TX_AppCustom8.Text = sda["Transactions_TX_AppCustom8"].ToString();
                         txtTransactions_TX_AppCustom9.Text = sda["Transactions_TX_AppCustom9"].ToString();
                         txtTransactions_TX_AppCustom10.Text = sda["Transactions_TX_AppCustom10"].ToString();
-                        // The text box HTML-encodes the log when it renders.
-                        txtTransactions_TX_DETAILED_LOGS.Text = sda["Transactions_TX_DETAILED_LOGS"].ToString();
+                        // The log is HTML-encoded before it is placed in the text box.
+                        txtTransactions_TX_DETAILED_LOGS.Text = Server.HtmlEncode(sda["Transactions_TX_DETAILED_LOGS"].ToString());
 
 
 
@@ -339,7 +339,7 @@ namespace pririLio_Admin_Table_Management
                         // Each row adds its own log, a divider and then the first query's log;
                         // with one row 0 the sequence-0 log comes first, then the divider, then
                         // the main log.
-                        UUQ = UUQ + sda2["Transactions_TX_DETAILED_LOGS"].ToString() + ud2 + "============================================================" + ud2 + txtTransactions_TX_DETAILED_LOGS.Text;
+                        UUQ = UUQ + Server.HtmlEncode(sda2["Transactions_TX_DETAILED_LOGS"].ToString()) + ud2 + "============================================================" + ud2 + txtTransactions_TX_DETAILED_LOGS.Text;
 
                     
                     }

@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Net;
 
 namespace FaxConsole.Tests;
 
@@ -13,7 +14,7 @@ public class HistoryTests
     {
         ConsoleSetup.Sql("FaxArchive",
             "insert into Tbl_Transactions_RX (Transactions_RX_Fax_Reference_No, Transactions_RX_ServerName, Transactions_RX_DateTime_Received, Transactions_RX_DDI, Transactions_RX_Customer_External_Number, Transactions_RX_Routed_to_EmailAddress1, Transactions_RX_Senders_CSID, Transactions_RX_Transmission_Result, Transactions_RX_SMTP_to_recipient_Result, Transactions_RX_UNC_Copy_Result, Transactions_RX_DETAILED_LOGS) values (@p0, 'FAXSERVER01', @p1, @p2, @p3, @p4, @p5, @p6, @p7, -1, @p8)",
-            reference, received, ddi, extension, email, csid, result, emailResult, "log of " + reference);
+            reference, received, ddi, extension, email, csid, result, emailResult, "log of " + reference + ": step 1 <ok> & done");
     }
 
     /// <summary>RX1 and RX2 today, RX3 three days ago.</summary>
@@ -139,12 +140,15 @@ public class HistoryTests
         Assert.Equal("Fail", Value(admin, "txtTransactions_RX_SMTP_to_recipient_Result"));
         Assert.Equal("", Value(admin, "txtTransactions_RX_UNC_Copy_Result") ?? "");
 
+        // The log's '<' comes back with every postback, and request validation lets it through.
         await admin.Click("Email Addresses");
+        Assert.Equal(HttpStatusCode.OK, admin.Status);
         Assert.Equal("bob@example.com", Value(admin, "txtTransactions_RX_Routed_to_EmailAddress1"));
         await admin.Click("Detailed Log");
         Assert.Contains("log of RX2", admin.ById("txtTransactions_RX_DETAILED_LOGS").TextContent);
 
         await admin.Post(button: "btnBack");
+        Assert.Equal(HttpStatusCode.OK, admin.Status);
         Assert.EndsWith("transactions_inbound.aspx", admin.Url.ToString());
     }
 
@@ -154,8 +158,8 @@ public class HistoryTests
         var admin = await InboundHistory();
         ConsoleSetup.Sql("FaxArchive", "delete from Tbl_Transactions_TX");
         const string insert = "insert into Tbl_Transactions_TX (Transactions_TX_Fax_Reference_No, Transactions_TX_Fax_Seq_No, Transactions_TX_ServerName, Transactions_TX_DateTime_Sent_Failed, Transactions_TX_Destination_number, Transactions_TX_Transmission_Result, Transactions_TX_SMTP_to_Sender_Result, Transactions_TX_DETAILED_LOGS) values (@p0, @p1, 'FAXSERVER01', @p2, @p3, @p4, @p5, @p6)";
-        ConsoleSetup.Sql("FaxArchive", insert, "TX1", 0, At(Today, 9), "", null, null, "received from mail");
-        ConsoleSetup.Sql("FaxArchive", insert, "TX1", 1, At(Today, 9, 5), "0123456789", 0, 1, "sent to 0123456789");
+        ConsoleSetup.Sql("FaxArchive", insert, "TX1", 0, At(Today, 9), "", null, null, "mail from <sender@example.org> & queued");
+        ConsoleSetup.Sql("FaxArchive", insert, "TX1", 1, At(Today, 9, 5), "0123456789", 0, 1, "sent to <0123456789>");
         ConsoleSetup.Sql("FaxArchive", insert, "TX2", 1, At(Today, 10), "0999999999", 1, 0, "failed");
 
         await admin.Click("Outbound Fax History");
@@ -168,10 +172,12 @@ public class HistoryTests
         Assert.Equal("Fax Sent Successfully", Value(admin, "txtTransactions_TX_Transmission_Result"));
         Assert.Equal("Fail", Value(admin, "txtTransactions_TX_SMTP_to_Sender_Result"));
         await admin.Click("Detailed Log");
+        Assert.Equal(HttpStatusCode.OK, admin.Status);
         string log = admin.ById("txtTransactions_TX_DETAILED_LOGS").TextContent;
-        Assert.True(log.IndexOf("received from mail") < log.IndexOf("=====") && log.IndexOf("=====") < log.IndexOf("sent to 0123456789"), log);
+        Assert.True(log.IndexOf("mail from") < log.IndexOf("=====") && log.IndexOf("=====") < log.IndexOf("sent to"), log);
 
         await admin.Post(button: "btnBack");
+        Assert.Equal(HttpStatusCode.OK, admin.Status);
         Assert.EndsWith("transactions_outbound.aspx", admin.Url.ToString());
         await admin.Click("Inbound Fax History");
         Assert.EndsWith("transactions_inbound.aspx", admin.Url.ToString());
