@@ -154,7 +154,7 @@ namespace garbeLio
             }
             catch (Exception e1)
             {
-              test += "Local Operator Member Check Problem: " + e1.Message.ToString() + "<br />";
+              test += "Local Operator Member Check Problem: " + e1.Message + "<br />";
             }
             try
             {
@@ -222,7 +222,7 @@ namespace garbeLio
             }
             catch (Exception e1)
             {
-              test += "Local Admin Member Check Problem: " + e1.Message.ToString() + "<br />";
+              test += "Local Admin Member Check Problem: " + e1.Message + "<br />";
             }
             //retrieve AD Group Membership
             try
@@ -597,7 +597,7 @@ namespace garbeLio
             // Create a decrytor to perform the stream transform.
             ICryptoTransform decryptor = aesAlg.CreateDecryptor(aesAlg.Key, aesAlg.IV);
             // Create the streams used for decryption. 
-            using (CryptoStream csDecrypt = new CryptoStream((System.IO.Stream)msDecrypt, decryptor, CryptoStreamMode.Read))
+            using (CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Read))
             {
               using (StreamReader srDecrypt = new StreamReader(csDecrypt))
               {

@@ -49,8 +49,8 @@ namespace garbeLio
             if (Session["userisadmin"] == null) { Response.Redirect("default.aspx?"); }
             // These comparisons are by object reference, not string value, so they match only when
             // the session holds the very same interned string instance.
-            if (Session["userisadmin"] == (object)"UNKNOWN") { Response.Redirect("default.aspx?"); }
-            if (Session["userisadmin"] == (object)"") { Response.Redirect("default.aspx?"); }
+            if (Session["userisadmin"] == "UNKNOWN") { Response.Redirect("default.aspx?"); }
+            if (Session["userisadmin"] == "") { Response.Redirect("default.aspx?"); }
             // If not a postback reload grid
             if( !IsPostBack ) {
                 // Only the first load binds here; paging, sorting and page-size events rebind

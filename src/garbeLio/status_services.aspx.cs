@@ -36,8 +36,8 @@ namespace garbeLio
             }
             if ( Session["cstr"] == null ) { Response.Redirect("default.aspx?"); }
             if (Session["userisadmin"] == null) { Response.Redirect("default.aspx?"); }
-            if (Session["userisadmin"] == (object)"UNKNOWN") { Response.Redirect("default.aspx?"); }
-            if (Session["userisadmin"] == (object)"") { Response.Redirect("default.aspx?"); }
+            if (Session["userisadmin"] == "UNKNOWN") { Response.Redirect("default.aspx?"); }
+            if (Session["userisadmin"] == "") { Response.Redirect("default.aspx?"); }
 
             // If not a postback reload grid
             if ( !IsPostBack ) {

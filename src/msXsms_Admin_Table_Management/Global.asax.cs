@@ -32,37 +32,37 @@ namespace msXsms_Admin_Table_Management
                     // the rest stay unset until the application restarts.
                     XmlNode objXMLNode = objXMLDoc.SelectSingleNode("config/SQLServerAdmin_Username");
                     // InnerText undoes the entity escapes, so a value containing "&" is stored as is.
-                    Application["SQLServerAdmin_Username"] = (object)objXMLNode.InnerText;
+                    Application["SQLServerAdmin_Username"] = objXMLNode.InnerText;
 
                     objXMLNode = objXMLDoc.SelectSingleNode("config/SQLServerAdmin_Password");
-                    Application["SQLServerAdmin_Password"] = (object)objXMLNode.InnerText;
+                    Application["SQLServerAdmin_Password"] = objXMLNode.InnerText;
 
                     objXMLNode = objXMLDoc.SelectSingleNode("config/SQLServerUser_Username");
-                    Application["SQLServerUser_Username"] = (object)objXMLNode.InnerText;
+                    Application["SQLServerUser_Username"] = objXMLNode.InnerText;
 
                     objXMLNode = objXMLDoc.SelectSingleNode("config/SQLServerUser_Password");
-                    Application["SQLServerUser_Password"] = (object)objXMLNode.InnerText;
+                    Application["SQLServerUser_Password"] = objXMLNode.InnerText;
 
                     objXMLNode = objXMLDoc.SelectSingleNode("config/SQLServerHostName");
-                    Application["SQLServerHostName"] = (object)objXMLNode.InnerText;
+                    Application["SQLServerHostName"] = objXMLNode.InnerText;
 
                     objXMLNode = objXMLDoc.SelectSingleNode("config/SQLServerPort");
-                    Application["SQLServerPort"] = (object)objXMLNode.InnerText;
+                    Application["SQLServerPort"] = objXMLNode.InnerText;
 
                     objXMLNode = objXMLDoc.SelectSingleNode("config/SQLServerCatalogue");
-                    Application["SQLServerCatalogue"] = (object)objXMLNode.InnerText;
+                    Application["SQLServerCatalogue"] = objXMLNode.InnerText;
 
                     objXMLNode = objXMLDoc.SelectSingleNode("config/SQLServerCatalogueArchive");
-                    Application["SQLServerCatalogueArchive"] = (object)objXMLNode.InnerText;
+                    Application["SQLServerCatalogueArchive"] = objXMLNode.InnerText;
 
                     objXMLNode = objXMLDoc.SelectSingleNode("config/SQLServerTblPrefix");
-                    Application["SQLServerTblPrefix"] = (object)objXMLNode.InnerText;
+                    Application["SQLServerTblPrefix"] = objXMLNode.InnerText;
 
                     objXMLNode = objXMLDoc.SelectSingleNode("config/WindowsAdminGroupName");
-                    Application["WindowsAdminGroupName"] = (object)objXMLNode.InnerText;
+                    Application["WindowsAdminGroupName"] = objXMLNode.InnerText;
 
                     objXMLNode = objXMLDoc.SelectSingleNode("config/SQLServerExpressString");
-                    Application["SQLServerExpressString"] = (object)objXMLNode.InnerText;
+                    Application["SQLServerExpressString"] = objXMLNode.InnerText;
                 }
             }
             catch { }

@@ -29,11 +29,11 @@ namespace pririLio_Admin_Table_Management
             {
                 Response.Redirect("default.aspx?");
             }
-            if (Session["userisadmin"] == (object)"UNKNOWN")
+            if (Session["userisadmin"] == "UNKNOWN")
             {
                 Response.Redirect("default.aspx?");
             }
-            if (Session["userisadmin"] == (object)"")
+            if (Session["userisadmin"] == "")
             {
                 Response.Redirect("default.aspx?");
             }
@@ -119,7 +119,7 @@ namespace pririLio_Admin_Table_Management
                 if (strpassin != "")
                 {
                     strSQLWhere = strSQLWhere + " where [Provisioning_DDI_Number]  = @DDINumber";
-                    cmd.Parameters.AddWithValue("@DDINumber", (object)strpassin ?? "");
+                    cmd.Parameters.AddWithValue("@DDINumber", strpassin ?? "");
                 }
                 cmd.CommandText = "SELECT top 1 * FROM Tbl_Provisioning_DDI" + strSQLWhere;
                 SqlDataReader dr = cmd.ExecuteReader();
@@ -226,7 +226,7 @@ namespace pririLio_Admin_Table_Management
                     using (SqlConnection cn = new SqlConnection(Session["cstr"].ToString()))
                     {
                         SqlCommand cmd = new SqlCommand(strSQL, cn);
-                        cmd.Parameters.AddWithValue("@DDINumber", (object)strBAIDtodelete ?? "");
+                        cmd.Parameters.AddWithValue("@DDINumber", strBAIDtodelete ?? "");
                         try
                         {
                             cn.Open();
@@ -321,7 +321,7 @@ namespace pririLio_Admin_Table_Management
                     cmd.Parameters.AddWithValue("@RouteName", txtProvisioning_DDI_RouteName.Text);
                     if (strBA_ID != "")
                     {
-                        cmd.Parameters.AddWithValue("@OriginalNumber", (object)strBA_ID ?? "");
+                        cmd.Parameters.AddWithValue("@OriginalNumber", strBA_ID ?? "");
                     }
                     SqlConnection sCn = null;
                     try

@@ -55,8 +55,8 @@ namespace pririLio_Admin_Table_Management
 
             if (Session["cstr"] == null) { Response.Redirect("default.aspx?"); }
             if (Session["userisadmin"] == null) { Response.Redirect("default.aspx?"); }
-            if (Session["userisadmin"] == (object)"UNKNOWN") { Response.Redirect("default.aspx?"); }
-            if (Session["userisadmin"] == (object)"") { Response.Redirect("default.aspx?"); }
+            if (Session["userisadmin"] == "UNKNOWN") { Response.Redirect("default.aspx?"); }
+            if (Session["userisadmin"] == "") { Response.Redirect("default.aspx?"); }
 
             try
             {

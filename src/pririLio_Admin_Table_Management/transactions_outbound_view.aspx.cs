@@ -135,77 +135,77 @@ namespace pririLio_Admin_Table_Management
 
                         // Each code is replaced by its label; a code not listed is shown as the
                         // raw number.
-                        if (txtTransactions_TX_Transmission_Result.Text.ToString() == "")
+                        if (txtTransactions_TX_Transmission_Result.Text == "")
                         {
                             txtTransactions_TX_Transmission_Result.Text = "";
                         }
-                        if (txtTransactions_TX_Transmission_Result.Text.ToString() == "-1")
+                        if (txtTransactions_TX_Transmission_Result.Text == "-1")
                         {
                             txtTransactions_TX_Transmission_Result.Text = "Fax Not Processed Yet";
                         }
-                        if (txtTransactions_TX_Transmission_Result.Text.ToString() == "0")
+                        if (txtTransactions_TX_Transmission_Result.Text == "0")
                         {
                             txtTransactions_TX_Transmission_Result.Text = "Fax Sent Successfully";
                         }
-                        if (txtTransactions_TX_Transmission_Result.Text.ToString() == "1")
+                        if (txtTransactions_TX_Transmission_Result.Text == "1")
                         {
                             txtTransactions_TX_Transmission_Result.Text = "Fax Failed";
                         }
-                        if (txtTransactions_TX_Transmission_Result.Text.ToString() == "10")
+                        if (txtTransactions_TX_Transmission_Result.Text == "10")
                         {
                             txtTransactions_TX_Transmission_Result.Text = "File Access Issue";
                         }
-                        if (txtTransactions_TX_Transmission_Result.Text.ToString() == "11")
+                        if (txtTransactions_TX_Transmission_Result.Text == "11")
                         {
                             txtTransactions_TX_Transmission_Result.Text = "Required Files Missing";
                         }
-                        if (txtTransactions_TX_Transmission_Result.Text.ToString() == "12")
+                        if (txtTransactions_TX_Transmission_Result.Text == "12")
                         {
                             txtTransactions_TX_Transmission_Result.Text = "Sender Failed Authentication";
                         }
                         // A repeat of the "11" test, which never matches because the label has
                         // already replaced "11".
-                        if (txtTransactions_TX_Transmission_Result.Text.ToString() == "11")
+                        if (txtTransactions_TX_Transmission_Result.Text == "11")
                         {
                             txtTransactions_TX_Transmission_Result.Text = "Required Files Missing";
                         }
-                        if (txtTransactions_TX_Transmission_Result.Text.ToString() == "13")
+                        if (txtTransactions_TX_Transmission_Result.Text == "13")
                         {
                             txtTransactions_TX_Transmission_Result.Text = "Email Protective Marking Failure";
                         }
-                        if (txtTransactions_TX_Transmission_Result.Text.ToString() == "14")
+                        if (txtTransactions_TX_Transmission_Result.Text == "14")
                         {
                             txtTransactions_TX_Transmission_Result.Text = "Unsupported Attachments";
                         }
-                        if (txtTransactions_TX_Transmission_Result.Text.ToString() == "15")
+                        if (txtTransactions_TX_Transmission_Result.Text == "15")
                         {
                             txtTransactions_TX_Transmission_Result.Text = "Blank Message Nothing To Fax";
                         }
-                        if (txtTransactions_TX_Transmission_Result.Text.ToString() == "16")
+                        if (txtTransactions_TX_Transmission_Result.Text == "16")
                         {
                             txtTransactions_TX_Transmission_Result.Text = "Submitted For Rendering";
                         }
-                        if (txtTransactions_TX_Transmission_Result.Text.ToString() == "17")
+                        if (txtTransactions_TX_Transmission_Result.Text == "17")
                         {
                             txtTransactions_TX_Transmission_Result.Text = "File Access Issue After Rendering Phase";
                         }
-                        if (txtTransactions_TX_Transmission_Result.Text.ToString() == "18")
+                        if (txtTransactions_TX_Transmission_Result.Text == "18")
                         {
                             txtTransactions_TX_Transmission_Result.Text = "Rendering Failure";
                         }
-                        if (txtTransactions_TX_Transmission_Result.Text.ToString() == "19")
+                        if (txtTransactions_TX_Transmission_Result.Text == "19")
                         {
                             txtTransactions_TX_Transmission_Result.Text = "Invalid Recipients In Message";
                         }
-                        if (txtTransactions_TX_Transmission_Result.Text.ToString() == "20")
+                        if (txtTransactions_TX_Transmission_Result.Text == "20")
                         {
                             txtTransactions_TX_Transmission_Result.Text = "Submitted To Dispatcher";
                         }
-                        if (txtTransactions_TX_Transmission_Result.Text.ToString() == "21")
+                        if (txtTransactions_TX_Transmission_Result.Text == "21")
                         {
                             txtTransactions_TX_Transmission_Result.Text = "Fax Attempt Failed Will Retry";
                         }
-                        if (txtTransactions_TX_Transmission_Result.Text.ToString() == "22")
+                        if (txtTransactions_TX_Transmission_Result.Text == "22")
                         {
                             txtTransactions_TX_Transmission_Result.Text = "Fax In Progress";
                         }
