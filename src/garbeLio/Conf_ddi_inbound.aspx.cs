@@ -238,9 +238,7 @@ namespace garbeLio
                 // lookup returns null.
                 string strdid = item.GetDataKeyValue("Provisioning_DDI_Number").ToString();
 
-                GridDataItem item_barecord = item;
-                TableCell strdpath = item_barecord["Provisioning_DDI_Route_to_UNC_Path"];
-                string strpath = strdpath.Text;
+                string strpath = item["Provisioning_DDI_Route_to_UNC_Path"].Text;
 
 
                 if (Session["userisadmin"] != null)

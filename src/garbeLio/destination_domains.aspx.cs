@@ -94,8 +94,8 @@ namespace garbeLio
                 whereclause = " where (Provisioning_Sender_Dest_Domain Like '%' + @SearchPhrase + '%' or Provisioning_Sender_Dest_Customer_Account Like '%' + @SearchPhrase + '%' or Provisioning_Sender_Dest_CSID Like '%' + @SearchPhrase + '%' or Provisioning_Sender_Dest_Cost_Centre Like '%' + @SearchPhrase + '%')";
             }
             string queryString = "select * from Tbl_Provisioning_Sender_Dest" + whereclause;
-            string recipientsList = Session["cstr"].ToString();
-            SqlConnection conn = new SqlConnection(recipientsList);
+            string cstr = Session["cstr"].ToString();
+            SqlConnection conn = new SqlConnection(cstr);
             SqlDataAdapter adapter = new SqlDataAdapter();
             adapter.SelectCommand = new SqlCommand(queryString, conn);
             if (SearchPhrase != "")
@@ -125,11 +125,9 @@ namespace garbeLio
         }
         
         protected void FillPageView(Telerik.Web.UI.RadTab Tab)        {
-            string tabClicked = Tab.Text;
-            
             // Only the tab whose text is exactly "Domains" has an effect; any other tab leaves the
             // selection unchanged.
-            switch (tabClicked)
+            switch (Tab.Text)
             {
                 case "Domains":
                     RadTabStrip2.SelectedIndex = 0;

@@ -71,8 +71,8 @@ namespace garbeLio
             string queryString = "select Provisioning_Service_Name, Provisioning_Server_LastChecked from Tbl_Provisioning_Server_Status where Provisioning_Server_Name = @ServerName";
             // An encoded copy of the name is shown; the raw value is used as the query parameter.
             lblServer.Text = HttpUtility.HtmlEncode(Request.QueryString["s"]);
-            string recipientsList = Session["cstr"].ToString();
-            SqlConnection conn = new SqlConnection(recipientsList);
+            string cstr = Session["cstr"].ToString();
+            SqlConnection conn = new SqlConnection(cstr);
             SqlDataAdapter adapter = new SqlDataAdapter();
             adapter.SelectCommand = new SqlCommand(queryString, conn);
             // A missing "s" becomes an empty server name, which returns only rows whose server

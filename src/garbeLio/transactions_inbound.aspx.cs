@@ -198,8 +198,7 @@ namespace garbeLio
 
         public System.Data.DataTable GetFilteredDataTable()
         {
-            string SQLWhere = "";
-            string SQLString = "select top " + GetRowLimit() + " * from Tbl_Transactions_RX" + SQLWhere + "";
+            string SQLString = "select top " + GetRowLimit() + " * from Tbl_Transactions_RX";
 
             if (Session["query"] != null)
             {
@@ -256,7 +255,6 @@ namespace garbeLio
                     row["Transactions_RX_Transmission_Result_filter"] = "Fail";
                 }
 
-                string test = row["Transactions_RX_SMTP_to_recipient_Result"].ToString();
                 if (row["Transactions_RX_SMTP_to_recipient_Result"].ToString() == "-1")
                 {
                     row["Transactions_RX_SMTP_to_recipient_Result_filter"] = "";
@@ -303,7 +301,7 @@ namespace garbeLio
 
             SQLWhere = " where Transactions_RX_DateTime_Received >= '" + DateTime.Now.ToString("yyyy-MM-dd") + " 00:00:00.000'";
 
-            string SQLString = "select top " + GetRowLimit() + " Transactions_RX_ServerName, UPPER(Transactions_RX_Senders_CSID) as CSID, * from Tbl_Transactions_RX" + SQLWhere + "";
+            string SQLString = "select top " + GetRowLimit() + " Transactions_RX_ServerName, UPPER(Transactions_RX_Senders_CSID) as CSID, * from Tbl_Transactions_RX" + SQLWhere;
 
             if (Session["query"] != null)
             {
@@ -361,7 +359,6 @@ namespace garbeLio
                     row["Transactions_RX_Transmission_Result_filter"] = "Fail";
                 }
 
-                string test = row["Transactions_RX_SMTP_to_recipient_Result"].ToString();
                 if (row["Transactions_RX_SMTP_to_recipient_Result"].ToString() == "-1")
                 {
                     row["Transactions_RX_SMTP_to_recipient_Result_filter"] = "";
@@ -447,7 +444,7 @@ namespace garbeLio
                     {
                         DateWhere = DateWhere + " 00:00:00.000'";
                     }
-                    SQLWhere = SQLWhere + "" + DateWhere;
+                    SQLWhere = SQLWhere + DateWhere;
                 }
             }
 
@@ -475,7 +472,7 @@ namespace garbeLio
                     {
                         DateWhere2 = DateWhere2 + " 23:59:59.997'";
                     }
-                    SQLWhere = SQLWhere + "" + DateWhere2;
+                    SQLWhere = SQLWhere + DateWhere2;
                 }
             }
 
@@ -532,7 +529,7 @@ namespace garbeLio
             }
 
 
-            string SQLString = "select top " + GetRowLimit() + " Transactions_RX_ServerName, UPPER(Transactions_RX_Senders_CSID) as CSID, * from Tbl_Transactions_RX " + SQLWhere + "";
+            string SQLString = "select top " + GetRowLimit() + " Transactions_RX_ServerName, UPPER(Transactions_RX_Senders_CSID) as CSID, * from Tbl_Transactions_RX " + SQLWhere;
 
             Session["query"] = SQLString;
 

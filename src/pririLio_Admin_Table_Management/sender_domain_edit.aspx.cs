@@ -363,14 +363,6 @@ namespace pririLio_Admin_Table_Management
             String myID = baID.Value;
 
 
-            string strProvisioning_Sender_Domains_EmailAddress = txtProvisioning_Sender_Domains_EmailAddress.Text.Replace("'", "''");
-
-            string strProvisioning_Sender_Domains_Customer_Account = txtProvisioning_Sender_Domains_Customer_Account.Text;
-
-            string strProvisioning_Sender_Domains_CSID = txtProvisioning_Sender_Domains_CSID.Text.Replace("'", "''");
-            string strProvisioning_Sender_Domains_Cost_Centre = txtProvisioning_Sender_Domains_Cost_Centre.Text.Replace("'", "''");
-
-
             String ExecStr = "";
             String strMessage = "";
             int candelete = 1;

@@ -324,7 +324,6 @@ namespace pririLio_Admin_Table_Management
                     whereclause = whereclause + " and [Transactions_TX_ServerName]  = @sname";
                     sc2.Parameters.AddWithValue("@sname", strpassin2 ?? "");
                 }
-                string ud2 = Environment.NewLine;
                
                 sc2.CommandText = "SELECT * FROM Tbl_Transactions_TX" + whereclause + " and Transactions_TX_Fax_Reference_No = @uq order by Transactions_TX_Fax_Seq_No";
                 // If strpassin was given, @did and @uq carry the same reference whenever the first
@@ -339,7 +338,7 @@ namespace pririLio_Admin_Table_Management
                         // Each row adds its own log, a divider and then the first query's log;
                         // with one row 0 the sequence-0 log comes first, then the divider, then
                         // the main log.
-                        UUQ = UUQ + Server.HtmlEncode(sda2["Transactions_TX_DETAILED_LOGS"].ToString()) + ud2 + "============================================================" + ud2 + txtTransactions_TX_DETAILED_LOGS.Text;
+                        UUQ = UUQ + Server.HtmlEncode(sda2["Transactions_TX_DETAILED_LOGS"].ToString()) + Environment.NewLine + "============================================================" + Environment.NewLine + txtTransactions_TX_DETAILED_LOGS.Text;
 
                     
                     }
