@@ -47,7 +47,7 @@ namespace garbeLio
       }
       if (!Page.IsPostBack)
       {
-        String blank = "UNKNOWN USER";
+        String userisadmin = "UNKNOWN USER";
 
         string test = "";
         test += "URL: http://" + Request.ServerVariables["SERVER_NAME"]+"/<br />";
@@ -125,24 +125,24 @@ namespace garbeLio
           {
             try
             {
-              using (var admins = new DirectoryEntry("WinNT://./"+WindowsOpsGroupName+",group"))
+              using (var groupEntry = new DirectoryEntry("WinNT://./"+WindowsOpsGroupName+",group"))
               {
                 int count = 0;
-                foreach (var admin in (System.Collections.IEnumerable)admins.Invoke("Members"))
+                foreach (var member in (System.Collections.IEnumerable)groupEntry.Invoke("Members"))
                 {
                   count++;
-                  test += "Local Operators Member Check Group: " + admin + "<br />";
-                  using (var adminObject = new DirectoryEntry(admin))
+                  test += "Local Operators Member Check Group: " + member + "<br />";
+                  using (var memberEntry = new DirectoryEntry(member))
                   {
-                    test += "Operators Member To Compare against Logged on User Account: " + adminObject.Path.Replace("WinNT://", "") + "<br />";
-                    if (adminObject.Path.Replace("WinNT://", "").ToLower() == _loginname.ToLower())
+                    test += "Operators Member To Compare against Logged on User Account: " + memberEntry.Path.Replace("WinNT://", "") + "<br />";
+                    if (memberEntry.Path.Replace("WinNT://", "").ToLower() == _loginname.ToLower())
                     {
-                      test += "Operators Member Check: <b>" + adminObject.Path.Replace("WinNT://", "") + " is a member of " + WindowsOpsGroupName + " (Operator)/<b><br />";
-                      blank = "False";
+                      test += "Operators Member Check: <b>" + memberEntry.Path.Replace("WinNT://", "") + " is a member of " + WindowsOpsGroupName + " (Operator)/<b><br />";
+                      userisadmin = "False";
                     }
                     else
                     {
-                      test += "Operators Member Check: " + adminObject.Path.Replace("WinNT://", "") + " is NOT current user " + _loginname + "<br />";
+                      test += "Operators Member Check: " + memberEntry.Path.Replace("WinNT://", "") + " is NOT current user " + _loginname + "<br />";
                     }
                   }
                 }
@@ -158,8 +158,8 @@ namespace garbeLio
             }
             try
             {
-              PrincipalContext AdminContext = new PrincipalContext(ContextType.Domain);
-              GroupPrincipal Operators = GroupPrincipal.FindByIdentity(AdminContext, WindowsOpsGroupName);
+              PrincipalContext ctx = new PrincipalContext(ContextType.Domain);
+              GroupPrincipal Operators = GroupPrincipal.FindByIdentity(ctx, WindowsOpsGroupName);
               test += "<br />AD Operators Group to check: " + Operators + "<br />";
               int count = 0;
               foreach (Principal principal in Operators.Members)
@@ -169,15 +169,15 @@ namespace garbeLio
                 count++;
 
 
-                string[] str2 = _loginname.Split('/');
-                if (adusername.ToLower() == str2[1].ToLower())
+                string[] names = _loginname.Split('/');
+                if (adusername.ToLower() == names[1].ToLower())
                 {
                   test += "Operators Member Check: <b>" + adusername + " is a member of " + Operators + " (Operators)</b><br />";
-                  blank = "False";
+                  userisadmin = "False";
                 }
                 else
                 {
-                  test += "Operators Member Check: " + adusername + " is NOT current user " + str2[1] + "<br />";
+                  test += "Operators Member Check: " + adusername + " is NOT current user " + names[1] + "<br />";
                 }
               }
               if (count == 0)
@@ -193,24 +193,24 @@ namespace garbeLio
             test += "<br />Local Admin Group to Check: " + WindowsAdminGroupName + "<br />";
             try
             {
-              using (var admins = new DirectoryEntry("WinNT://./"+WindowsAdminGroupName+",group"))
+              using (var groupEntry = new DirectoryEntry("WinNT://./"+WindowsAdminGroupName+",group"))
               {
                 int count = 0;
-                foreach (var admin in (System.Collections.IEnumerable)admins.Invoke("Members"))
+                foreach (var member in (System.Collections.IEnumerable)groupEntry.Invoke("Members"))
                 {
                   count++;
-                  test += "Local Admin Member Check Group: " + admin + "<br />";
-                  using (var adminObject = new DirectoryEntry(admin))
+                  test += "Local Admin Member Check Group: " + member + "<br />";
+                  using (var memberEntry = new DirectoryEntry(member))
                   {
-                    test += "Admin Member To Compare against Logged on User Account: " + adminObject.Path.Replace("WinNT://", "") + "<br />";
-                    if (adminObject.Path.Replace("WinNT://", "").ToLower() == _loginname.ToLower())
+                    test += "Admin Member To Compare against Logged on User Account: " + memberEntry.Path.Replace("WinNT://", "") + "<br />";
+                    if (memberEntry.Path.Replace("WinNT://", "").ToLower() == _loginname.ToLower())
                     {
-                      test += "Admin Member Check: <b>" + adminObject.Path.Replace("WinNT://", "") + " is a member of " + WindowsAdminGroupName + " (Operator)/<b><br />";
-                      blank = "True";
+                      test += "Admin Member Check: <b>" + memberEntry.Path.Replace("WinNT://", "") + " is a member of " + WindowsAdminGroupName + " (Operator)/<b><br />";
+                      userisadmin = "True";
                     }
                     else
                     {
-                      test += "Admin Member Check: " + adminObject.Path.Replace("WinNT://", "") + " is NOT current user " + _loginname + "<br />";
+                      test += "Admin Member Check: " + memberEntry.Path.Replace("WinNT://", "") + " is NOT current user " + _loginname + "<br />";
                     }
                   }
                 }
@@ -227,8 +227,8 @@ namespace garbeLio
             //retrieve AD Group Membership
             try
             {
-              PrincipalContext AdminContext = new PrincipalContext(ContextType.Domain);
-              GroupPrincipal Admins = GroupPrincipal.FindByIdentity(AdminContext, WindowsAdminGroupName);
+              PrincipalContext ctx = new PrincipalContext(ContextType.Domain);
+              GroupPrincipal Admins = GroupPrincipal.FindByIdentity(ctx, WindowsAdminGroupName);
               test += "<br />AD Admin Group to check: " + Admins + "<br />";
               int count = 0;
               foreach (Principal principal in Admins.Members)
@@ -237,11 +237,11 @@ namespace garbeLio
                 string adusername = principal.SamAccountName;
                 test += "Admin Member To Compare against logged in user: " + adusername + "<br />";
 
-                string[] str2 = _loginname.Split('/');
-                if (adusername.ToLower() == str2[1].ToLower())
+                string[] names = _loginname.Split('/');
+                if (adusername.ToLower() == names[1].ToLower())
                 {
                   test += "Admin Member Check: <b>" + adusername + " is a member of " + Admins + " (Admin)</b><br />";
-                  blank = "True";
+                  userisadmin = "True";
                 }
                 else
                 {
@@ -259,9 +259,9 @@ namespace garbeLio
             }
           }
 
-          test += "<br />Session userisadmin: " + blank + "<br />";
-          Session["userisadmin"] = blank;
-          if (blank=="UNKNOWN USER")
+          test += "<br />Session userisadmin: " + userisadmin + "<br />";
+          Session["userisadmin"] = userisadmin;
+          if (userisadmin=="UNKNOWN USER")
           {
             RadMenu m = Form.FindControl("RadMenu1") as RadMenu;
             m.Visible = false;
@@ -273,12 +273,12 @@ namespace garbeLio
             if(ConnectionMode=="SQL")
             {
               cstr = "Data Source=[server][express][:port];database=[dbname];user id=[userID];password=[password];Trusted_Connection=False;";
-              if (blank == "True")
+              if (userisadmin == "True")
               {
                 cstr = cstr.Replace("[userID]", SQLServerAdmin_Username);
                 cstr = cstr.Replace("[password]", DecryptStringAES(SQLServerAdmin_Password, cryptpass));
               }
-              else if (blank == "False")
+              else if (userisadmin == "False")
               {
                 cstr = cstr.Replace("[userID]", SQLServerUser_Username);
                 cstr = cstr.Replace("[password]", DecryptStringAES(SQLServerUser_Password, cryptpass));
@@ -348,12 +348,12 @@ namespace garbeLio
             if (ConnectionMode == "SQL")
             {
               cstr2 = "Data Source=[server][express][:port];database=[dbname];user id=[userID];password=[password];Trusted_Connection=False;";
-              if (blank == "True")
+              if (userisadmin == "True")
               {
                 cstr2 = cstr2.Replace("[userID]", SQLServerAdmin_Username);
                 cstr2 = cstr2.Replace("[password]", SQLServerAdmin_Password);
               }
-              else if (blank == "False")
+              else if (userisadmin == "False")
               {
                 cstr2 = cstr2.Replace("[userID]", SQLServerUser_Username);
                 cstr2 = cstr2.Replace("[password]", SQLServerUser_Password);
@@ -436,17 +436,17 @@ namespace garbeLio
                 cnn.Open();
                 SqlCommand cmd = cnn.CreateCommand();
                 cmd.CommandText = "SELECT * from Tbl_Provisioning_Version";
-                SqlDataReader execute = cmd.ExecuteReader();
-                if (execute.HasRows)
+                SqlDataReader reader = cmd.ExecuteReader();
+                if (reader.HasRows)
                 {
-                  while (execute.Read())
+                  while (reader.Read())
                   {
-                    Session["version"] = execute["Provisioning_Database_Version"];
+                    Session["version"] = reader["Provisioning_Database_Version"];
                     test += "DB Version: " + Session["version"] + "<br />";
                   }
                 }
-                execute.Close();
-                execute.Dispose();
+                reader.Close();
+                reader.Dispose();
                 cmd.Dispose();
                 cnn.Close();
               }

@@ -919,9 +919,9 @@ namespace garbeLio
                 try
                 {
 
-                    using (DirectoryEntry groupip = new DirectoryEntry("WinNT://./" + WinOpsGroup + ",group"))
+                    using (DirectoryEntry groupEntry = new DirectoryEntry("WinNT://./" + WinOpsGroup + ",group"))
                     {
-                        foreach (object member in (IEnumerable)groupip.Invoke("Members", new object[0]))
+                        foreach (object member in (IEnumerable)groupEntry.Invoke("Members", new object[0]))
                         {
                             using (DirectoryEntry memberEntry = new DirectoryEntry(member))
                             {
@@ -945,9 +945,9 @@ namespace garbeLio
                     GroupPrincipal grp = GroupPrincipal.FindByIdentity(ctx, WinOpsGroup);
                     foreach (Principal member in grp.Members)
                     {
-                        string test = member.SamAccountName;
+                        string accountname = member.SamAccountName;
                         string[] names = username.Split('/');
-                        if (test.ToLower() == names[1].ToLower())
+                        if (accountname.ToLower() == names[1].ToLower())
                         {
                             returnresult = "False";
                         }
@@ -964,9 +964,9 @@ namespace garbeLio
                 try
                 {
 
-                    using (DirectoryEntry groupip = new DirectoryEntry("WinNT://./" + WinAdminGroup + ",group"))
+                    using (DirectoryEntry groupEntry = new DirectoryEntry("WinNT://./" + WinAdminGroup + ",group"))
                     {
-                        foreach (object member in (IEnumerable)groupip.Invoke("Members", new object[0]))
+                        foreach (object member in (IEnumerable)groupEntry.Invoke("Members", new object[0]))
                         {
                             using (DirectoryEntry memberEntry = new DirectoryEntry(member))
                             {
@@ -989,9 +989,9 @@ namespace garbeLio
                     GroupPrincipal grp = GroupPrincipal.FindByIdentity(ctx, WinAdminGroup);
                     foreach (Principal member in grp.Members)
                     {
-                        string test = member.SamAccountName;
+                        string accountname = member.SamAccountName;
                         string[] names = username.Split('/');
-                        if (test.ToLower() == names[1].ToLower())
+                        if (accountname.ToLower() == names[1].ToLower())
                         {
                             returnresult = "True";
                         }
