@@ -149,14 +149,14 @@ namespace garbeLio
 
             SqlConnection SqlConnection1 = new SqlConnection(strconn);
 
-            SqlDataAdapter myCommand = new SqlDataAdapter();
+            SqlDataAdapter myAdapter = new SqlDataAdapter();
 
             ////Create a select command, and pass in the SQL string required, and the connection object
 
-            myCommand.SelectCommand = new SqlCommand(strSQL, SqlConnection1);
+            myAdapter.SelectCommand = new SqlCommand(strSQL, SqlConnection1);
             if ((SearchPhrase != ""))
             {
-                myCommand.SelectCommand.Parameters.AddWithValue("@SearchPhrase", "%" + SearchPhrase + "%");
+                myAdapter.SelectCommand.Parameters.AddWithValue("@SearchPhrase", "%" + SearchPhrase + "%");
             }
 
             DataTable mydata = new DataTable();
@@ -165,7 +165,7 @@ namespace garbeLio
             SqlConnection1.Open();
             try
             {
-                myCommand.Fill(mydata);
+                myAdapter.Fill(mydata);
             }
             finally
             {
@@ -192,24 +192,24 @@ namespace garbeLio
                     {
                         // Assumes the first control in the EditCommandColumn cell is the edit
                         // button.
-                        Control pnlUpdate = item["EditCommandColumn"].Controls[0];
+                        Control editButton = item["EditCommandColumn"].Controls[0];
                         if ((item["Provisioning_DDI_Route_to_UNC_Path"].Text == "&nbsp;"))
                         {
-                            pnlUpdate.Visible = true;
+                            editButton.Visible = true;
 
                         }
                         else if ((item["Provisioning_DDI_Route_to_UNC_Path"].Text == ""))
                         {
-                            pnlUpdate.Visible = true;
+                            editButton.Visible = true;
                         }
                         else if ((item["Provisioning_DDI_Route_to_UNC_Path"].Text == " "))
                         {
-                            pnlUpdate.Visible = true;
+                            editButton.Visible = true;
                         }
 
                         else
                         {
-                            pnlUpdate.Visible = false;
+                            editButton.Visible = false;
                         }
 
                     }

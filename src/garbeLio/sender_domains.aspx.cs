@@ -142,16 +142,16 @@ namespace garbeLio
                 wc = " and (Provisioning_Sender_Domains_EmailAddress Like @search or Provisioning_Sender_Domains_Customer_Account Like @search or Provisioning_Sender_Domains_CSID Like @search or Provisioning_Sender_Domains_Cost_Centre Like @search)";
             }
 
-            string sqlCommandTest = "select * from Tbl_Provisioning_Sender_Domains where Provisioning_Sender_Domains_EmailAddress like '*@%'" + wc;
+            string sqlCommandText = "select * from Tbl_Provisioning_Sender_Domains where Provisioning_Sender_Domains_EmailAddress like '*@%'" + wc;
             string cstr= Session["cstr"].ToString();
             SqlConnection conn = new SqlConnection(cstr);
-            SqlDataAdapter cmd = new SqlDataAdapter();
-            cmd.SelectCommand = new SqlCommand(sqlCommandTest, conn);
+            SqlDataAdapter adapter = new SqlDataAdapter();
+            adapter.SelectCommand = new SqlCommand(sqlCommandText, conn);
             if (SearchPhrase != "")
             {
                 // One parameter is used for all four columns; "acme" becomes "%acme%". Any % or _
                 // typed by the user still acts as a wildcard.
-                cmd.SelectCommand.Parameters.AddWithValue("@search", "%" + SearchPhrase + "%");
+                adapter.SelectCommand.Parameters.AddWithValue("@search", "%" + SearchPhrase + "%");
             }
             DataTable dtbl = new DataTable();
 
@@ -160,7 +160,7 @@ namespace garbeLio
             conn.Open();
             try
             {
-                cmd.Fill(dtbl);
+                adapter.Fill(dtbl);
             }
             finally
             {
@@ -178,21 +178,21 @@ namespace garbeLio
 
             // The reverse of the domain filter: every address without the leading "*@" is treated
             // as a single user.
-            string sqlCommandTest = "select * from Tbl_Provisioning_Sender_Domains where Provisioning_Sender_Domains_EmailAddress not like '*@%'" + wc;
+            string sqlCommandText = "select * from Tbl_Provisioning_Sender_Domains where Provisioning_Sender_Domains_EmailAddress not like '*@%'" + wc;
             string cstr = Session["cstr"].ToString();
             SqlConnection conn = new SqlConnection(cstr);
-            SqlDataAdapter cmd = new SqlDataAdapter();
-            cmd.SelectCommand = new SqlCommand(sqlCommandTest, conn);
+            SqlDataAdapter adapter = new SqlDataAdapter();
+            adapter.SelectCommand = new SqlCommand(sqlCommandText, conn);
             if (SearchPhrase != "")
             {
-                cmd.SelectCommand.Parameters.AddWithValue("@search", "%" + SearchPhrase + "%");
+                adapter.SelectCommand.Parameters.AddWithValue("@search", "%" + SearchPhrase + "%");
             }
             DataTable dtbl = new DataTable();
 
             conn.Open();
             try
             {
-                cmd.Fill(dtbl);
+                adapter.Fill(dtbl);
             }
             finally
             {

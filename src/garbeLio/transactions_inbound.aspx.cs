@@ -228,13 +228,13 @@ namespace garbeLio
             TransactionResult.DefaultValue = "Success";
             dt.Columns.Add(TransactionResult);
 
-            DataColumn RecipentResult = new DataColumn("Transactions_RX_SMTP_to_recipient_Result_filter", typeof(string));
-            RecipentResult.DefaultValue = "Success";
-            dt.Columns.Add(RecipentResult);
+            DataColumn RecipientResult = new DataColumn("Transactions_RX_SMTP_to_recipient_Result_filter", typeof(string));
+            RecipientResult.DefaultValue = "Success";
+            dt.Columns.Add(RecipientResult);
 
-            DataColumn SMTPResult = new DataColumn("Transactions_RX_UNC_Copy_Result_filter", typeof(string));
-            SMTPResult.DefaultValue = "Success";
-            dt.Columns.Add(SMTPResult);
+            DataColumn UNCResult = new DataColumn("Transactions_RX_UNC_Copy_Result_filter", typeof(string));
+            UNCResult.DefaultValue = "Success";
+            dt.Columns.Add(UNCResult);
 
             foreach (DataRow row in dt.Rows)
             {
@@ -331,13 +331,13 @@ namespace garbeLio
             TransactionResult.DefaultValue = "Success";
             dt.Columns.Add(TransactionResult);
 
-            DataColumn RecipentResult = new DataColumn("Transactions_RX_SMTP_to_recipient_Result_filter", typeof(string));
-            RecipentResult.DefaultValue = "Success";
-            dt.Columns.Add(RecipentResult);
+            DataColumn RecipientResult = new DataColumn("Transactions_RX_SMTP_to_recipient_Result_filter", typeof(string));
+            RecipientResult.DefaultValue = "Success";
+            dt.Columns.Add(RecipientResult);
 
-            DataColumn SMTPResult = new DataColumn("Transactions_RX_UNC_Copy_Result_filter", typeof(string));
-            SMTPResult.DefaultValue = "Success";
-            dt.Columns.Add(SMTPResult);
+            DataColumn UNCResult = new DataColumn("Transactions_RX_UNC_Copy_Result_filter", typeof(string));
+            UNCResult.DefaultValue = "Success";
+            dt.Columns.Add(UNCResult);
 
             foreach (DataRow row in dt.Rows)
             {
@@ -556,13 +556,13 @@ namespace garbeLio
             TransactionResult.DefaultValue = "Success";
             dt.Columns.Add(TransactionResult);
 
-            DataColumn RecipentResult = new DataColumn("Transactions_RX_SMTP_to_recipient_Result_filter", typeof(string));
-            RecipentResult.DefaultValue = "Success";
-            dt.Columns.Add(RecipentResult);
+            DataColumn RecipientResult = new DataColumn("Transactions_RX_SMTP_to_recipient_Result_filter", typeof(string));
+            RecipientResult.DefaultValue = "Success";
+            dt.Columns.Add(RecipientResult);
 
-            DataColumn SMTPResult = new DataColumn("Transactions_RX_UNC_Copy_Result_filter", typeof(string));
-            SMTPResult.DefaultValue = "Success";
-            dt.Columns.Add(SMTPResult);
+            DataColumn UNCResult = new DataColumn("Transactions_RX_UNC_Copy_Result_filter", typeof(string));
+            UNCResult.DefaultValue = "Success";
+            dt.Columns.Add(UNCResult);
 
             foreach (DataRow row in dt.Rows)
             {
