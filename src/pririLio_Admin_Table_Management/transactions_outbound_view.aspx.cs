@@ -61,9 +61,9 @@ namespace pririLio_Admin_Table_Management
                    
                 }
             }
-            catch (Exception w10)
+            catch (Exception ex)
             {
-                lblerror.Text = "<span style='color:red;padding-bottom:20px;'>" + w10.Message + "</span><br />&nbsp;<br />";
+                lblerror.Text = "<span style='color:red;padding-bottom:20px;'>" + ex.Message + "</span><br />&nbsp;<br />";
             }
         }
      
@@ -83,26 +83,26 @@ namespace pririLio_Admin_Table_Management
                 }
                 sc = new SqlConnection(Session["cstr_transactions"].ToString());
                 sc.Open();
-                SqlCommand sc2 = sc.CreateCommand();
+                SqlCommand cmd = sc.CreateCommand();
                 // Sequence 0 is left out here because that row is read by the second query below.
                 string whereclause = " where transactions_tx_fax_seq_no > 0 ";
-                string UQ = "";
+                string referenceNo = "";
                 // Page_Load passes a reference number only when it is given; the other values may be
                 // absent (null) or empty, and then add no filter.
                 if (strpassin != "")
                 {
                     whereclause = whereclause + " and [Transactions_TX_Fax_Reference_No]  = @did";
-                    sc2.Parameters.AddWithValue("@did", strpassin ?? "");
+                    cmd.Parameters.AddWithValue("@did", strpassin ?? "");
                 }
                 if (!string.IsNullOrEmpty(strpassin2))
                 {
                     whereclause = whereclause + " and [Transactions_TX_ServerName]  = @sname";
-                    sc2.Parameters.AddWithValue("@sname", strpassin2 ?? "");
+                    cmd.Parameters.AddWithValue("@sname", strpassin2 ?? "");
                 }
                 if (!string.IsNullOrEmpty(strpassin3))
                 {
                     whereclause = whereclause + " and [Transactions_TX_Fax_Seq_No]  = @seq";
-                    sc2.Parameters.AddWithValue("@seq", strpassin3 ?? "");
+                    cmd.Parameters.AddWithValue("@seq", strpassin3 ?? "");
                 }
                 if (!string.IsNullOrEmpty(dt))
                 {
@@ -114,16 +114,16 @@ namespace pririLio_Admin_Table_Management
                 }
 
                 // The highest sequence number is the newest attempt.
-                sc2.CommandText = "SELECT top 1 * FROM Tbl_Transactions_TX" + whereclause + " order by Transactions_TX_Fax_Seq_No desc";
-                SqlDataReader sda = sc2.ExecuteReader();
+                cmd.CommandText = "SELECT top 1 * FROM Tbl_Transactions_TX" + whereclause + " order by Transactions_TX_Fax_Seq_No desc";
+                SqlDataReader sda = cmd.ExecuteReader();
 
                 if (sda.HasRows)
                 {
                     while (sda.Read())
                     {
-                        // UQ keeps the reference number for the second query; if nothing matched
+                        // referenceNo is kept for the second query; if nothing matched
                         // it stays "", which matches no row with a real reference.
-                        UQ = sda["Transactions_TX_Fax_Reference_No"].ToString();
+                        referenceNo = sda["Transactions_TX_Fax_Reference_No"].ToString();
 
                         txtTransactions_TX_DateTime_Sent_Failed.Text = sda["Transactions_TX_DateTime_Sent_Failed"].ToString();
 
@@ -310,27 +310,27 @@ namespace pririLio_Admin_Table_Management
 
                 // The command is reused, so the old parameters are cleared before the second query
                 // adds its own.
-                sc2.Parameters.Clear();
+                cmd.Parameters.Clear();
                 // Only the row with sequence 0 for this reference and server is read; the sequence
                 // filter from the first query does not apply.
                 whereclause = " where transactions_tx_fax_seq_no = 0 ";
                 if (strpassin != "")
                 {
                     whereclause = whereclause + " and [Transactions_TX_Fax_Reference_No]  = @did";
-                    sc2.Parameters.AddWithValue("@did", strpassin ?? "");
+                    cmd.Parameters.AddWithValue("@did", strpassin ?? "");
                 }
                 if (!string.IsNullOrEmpty(strpassin2))
                 {
                     whereclause = whereclause + " and [Transactions_TX_ServerName]  = @sname";
-                    sc2.Parameters.AddWithValue("@sname", strpassin2 ?? "");
+                    cmd.Parameters.AddWithValue("@sname", strpassin2 ?? "");
                 }
                
-                sc2.CommandText = "SELECT * FROM Tbl_Transactions_TX" + whereclause + " and Transactions_TX_Fax_Reference_No = @uq order by Transactions_TX_Fax_Seq_No";
+                cmd.CommandText = "SELECT * FROM Tbl_Transactions_TX" + whereclause + " and Transactions_TX_Fax_Reference_No = @uq order by Transactions_TX_Fax_Seq_No";
                 // If strpassin was given, @did and @uq carry the same reference whenever the first
                 // query found a row.
-                sc2.Parameters.AddWithValue("@uq", UQ);
-                SqlDataReader sda2 = sc2.ExecuteReader();
-                string UUQ = "";
+                cmd.Parameters.AddWithValue("@uq", referenceNo);
+                SqlDataReader sda2 = cmd.ExecuteReader();
+                string detailedLogs = "";
                 if (sda2.HasRows)
                 {
                     while (sda2.Read())
@@ -338,14 +338,14 @@ namespace pririLio_Admin_Table_Management
                         // Each row adds its own log, a divider and then the first query's log;
                         // with one row 0 the sequence-0 log comes first, then the divider, then
                         // the main log.
-                        UUQ = UUQ + Server.HtmlEncode(sda2["Transactions_TX_DETAILED_LOGS"].ToString()) + Environment.NewLine + "============================================================" + Environment.NewLine + txtTransactions_TX_DETAILED_LOGS.Text;
+                        detailedLogs = detailedLogs + Server.HtmlEncode(sda2["Transactions_TX_DETAILED_LOGS"].ToString()) + Environment.NewLine + "============================================================" + Environment.NewLine + txtTransactions_TX_DETAILED_LOGS.Text;
 
                     
                     }
              
                     // Replaced only when row 0 exists; if not, the first query's log stays as it
                     // is.
-                    txtTransactions_TX_DETAILED_LOGS.Text = UUQ;
+                    txtTransactions_TX_DETAILED_LOGS.Text = detailedLogs;
                 }
                 sda2.Close();
 
@@ -354,9 +354,9 @@ namespace pririLio_Admin_Table_Management
                 sc.Close();
                 sc.Close();
             }
-            catch (Exception w10)
+            catch (Exception ex)
             {
-                lblerror.Text = "<span style='color:red;padding-bottom:20px;'>" + HttpUtility.HtmlEncode(w10.Message) + "</span><br />&nbsp;<br />";
+                lblerror.Text = "<span style='color:red;padding-bottom:20px;'>" + HttpUtility.HtmlEncode(ex.Message) + "</span><br />&nbsp;<br />";
             }
             finally
             {
