@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 using Telerik.Web.UI;
 using System.Web.DynamicData;
-using System.Data;
 namespace garbeLio
 {
     public partial class _sender_domains : System.Web.UI.Page
